@@ -1,0 +1,60 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalleTra
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public class Banner
+	{
+		// image for banner
+		public string ImageUrl { get; set; }
+	}
+	public partial class frmHistoryPage : ContentPage
+	{
+		private string[] SlidePhotos;
+		private int SlidePosition;
+		public frmHistoryPage()
+		{
+			InitializeComponent();
+			DisplayData();
+		}
+		public void DisplayData()
+		{
+
+			ObservableCollection<Banner> Banners = new ObservableCollection<Banner>();
+			Banners.Add(new Banner { ImageUrl = "talleTra_logo.png" }); // add your image file to resource folders
+			Banners.Add(new Banner { ImageUrl = "Accepted.png" }); // add your image file to resource folders
+			Banners.Add(new Banner { ImageUrl = "completed.png" }); // add your image file to resource folders
+			CarouselZoos.ItemsSource = Banners;
+
+			// The callback runs on the UI thread every 2 seconds, and returning true keeps the
+			// timer alive with no stop condition, so it keeps running for the app's lifetime.
+			Device.StartTimer(TimeSpan.FromSeconds(2), () =>
+			{
+				// code to run every 2 seconds
+				SlidePosition++;
+				// Wraps after the last banner, so positions cycle 0,1,2,0 for the three banners.
+				if (SlidePosition == Banners.Count)
+				{
+					SlidePosition = 0;
+				}
+				CarouselZoos.Position = SlidePosition;
+				return true;
+			});
+
+			// get data range 
+			TalleTra.Model.PieChatData xx = new Model.PieChatData("Month");
+			gridBindingContent.BindingContext = xx;
+		}
+
+		private void Picker_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			// SelectedIndex is -1 when nothing is selected, which would make this indexer throw.
+			TalleTra.Model.PieChatData xx = new Model.PieChatData(pickerType.Items[pickerType.SelectedIndex]);
+			gridBindingContent.BindingContext = xx;
+		}
+	}
+}

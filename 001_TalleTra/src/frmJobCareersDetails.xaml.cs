@@ -1,0 +1,115 @@
+using TalleTra.Model;
+using TalleTra.Services;
+using System;
+using System.IO;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalleTra
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class frmJobCareersDetails : ContentPage
+    {
+        APIStaus oAPIStatus = null;
+        PDFDataInBase64 oPDFDataInbase64 = new PDFDataInBase64();
+        PushService oPushService = new PushService();
+        R_JobCareers r_JobCareers_ = null;
+
+        string filename;
+        /// <summary>
+        /// Fills the labels from the passed record and starts loading its attachment. CreatedDate
+        /// is read through .Value, so a record with no date throws here and the page is never
+        /// built.
+        /// </summary>
+        public frmJobCareersDetails(R_JobCareers r_JobCareers)
+        {
+            InitializeComponent();
+            labelTitle.Text = r_JobCareers.JobTitle;
+            labelCode.Text = r_JobCareers.AutoCodeGeneration;
+            labelDate.Text = r_JobCareers.CreatedDate.Value.ToString("dd-MMM-yy");
+            labelDescription.Text = r_JobCareers.JobDescription;
+            labelGroup.Text = r_JobCareers.MinRequire;
+            r_JobCareers_ = r_JobCareers;
+            filename = r_JobCareers_.FileName;
+            // For a PDF the icon is added at once, before the async fetch, so it always sits left
+            // of the server thumbnail.
+            if (r_JobCareers.FileType == "application/pdf")
+            {
+                Image image = new Image
+                {
+
+                    Source = "pdfimg.png",
+                    HeightRequest = 80,
+                    WidthRequest = 80,
+                    Aspect = Aspect.AspectFit
+                };
+                stackImages.Children.Add(image);
+            }
+            if (!string.IsNullOrWhiteSpace(r_JobCareers.FileName))
+            {
+                DisplayData(r_JobCareers.FileName, r_JobCareers.FileType);
+            }
+        }
+
+        /// <summary>
+        /// async void: the constructor cannot await it, so the thumbnail arrives later, and an
+        /// exception after the await is not caught here.
+        /// </summary>
+        public async void DisplayData(string imageName, string fileType)
+        {
+            if (!string.IsNullOrWhiteSpace(imageName))
+            {
+                if (fileType == "application/pdf")
+                {
+                    oPDFDataInbase64 = new PDFDataInBase64() { Field = imageName, ApplicationType = "PDF", FolderPath = "EAMDOCS/JobCareers/" };
+                }
+                else
+                {
+                    oPDFDataInbase64 = new PDFDataInBase64() { Field = imageName, ApplicationType = "Image", FolderPath = "EAMDOCS/JobCareers/" };
+                }
+
+                oAPIStatus = await oPushService.GetPDFInbase64Formate(oPDFDataInbase64);
+                // A null status or an empty Message adds no thumbnail; any other Message must be
+                // valid Base64, or FromBase64String throws.
+                if (oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
+                {
+                    var empPDFVal = oAPIStatus.Message;
+                    byte[] imageBytes = System.Convert.FromBase64String(empPDFVal);
+                    Image img = new Image
+                    {
+                        Source = ImageSource.FromStream(() => new MemoryStream(imageBytes)),
+                        HeightRequest = 80,
+                        WidthRequest = 80,
+                        Aspect = Aspect.AspectFit
+                    };
+                    stackImages.Children.Add(img);
+                }
+            }
+
+        }
+        async void TapGestureRecognizer_Tapped(object sender, EventArgs e)
+        {
+            try
+            {
+                // Only JPEG and PNG open in the image viewer; every other type, including a
+                // missing one, goes to the PDF viewer.
+                if (r_JobCareers_.FileType == "image/jpeg" || r_JobCareers_.FileType == "image/png")
+                {
+                    await Navigation.PushAsync(new frmViewImage(filename, "EAMDOCS/JobCareers/") { Title = filename });
+                }
+                else
+                {
+                    await Navigation.PushAsync(new frmViewPDF(filename, "EAMDOCS/JobCareers/") { Title = filename });
+                }
+            }
+            catch (Exception ex)
+            {
+                #region Exception Section
+                // The message is kept only in a local, so a failed navigation shows nothing to the
+                // user.
+                var msg = ex.Message;
+                #endregion
+            }
+        }
+    }
+}

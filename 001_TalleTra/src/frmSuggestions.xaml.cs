@@ -1,0 +1,112 @@
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using TalleTra.Model;
+using TalleTra.Services;
+using TalleTra.General;
+using Plugin.Connectivity;
+
+
+namespace TalleTra
+{			
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class frmSuggestions : ContentPage
+	{	
+        R_HRSuggetions r_HRSuggetions = new R_HRSuggetions();
+        PushService oPushService = new PushService();
+
+        string PageNo = string.Empty;
+
+        public frmSuggestions ()
+		{
+			InitializeComponent ();
+            // Only the date part is shown, e.g. "05-Mar-24"; the record itself uses a four-digit
+            // year.
+            labelDate.Text = DateTime.Now.Date.ToString("dd-MMM-yy");
+           
+        }
+
+        async void Button_Clicked(object sender, EventArgs e)
+        {
+            // Whitespace-only text passes these checks; only null or empty is rejected.
+            if (txtTitile.Text == null || txtTitile.Text == string.Empty)
+            {
+                await DisplayAlert(Common.gApplicationName, "Title can't be empty", "ok");
+                return;
+            }
+            else if (txtDescription.Text == null || txtDescription.Text == string.Empty)
+            {
+                await DisplayAlert(Common.gApplicationName, "Description can't be empty", "ok");
+                return;
+            }
+            else
+            {
+
+                try
+                {
+
+                    r_HRSuggetions.AutoCodeGeneration = "";
+                    r_HRSuggetions.SuggestionsgivenBy = Common.gEmployeeName;
+                    r_HRSuggetions.STitle = txtTitile.Text;
+                    r_HRSuggetions.SDetails = txtDescription.Text;
+                    r_HRSuggetions.MobileStatus = "I";
+                    r_HRSuggetions.SDate = string.Format("{0:dd-MMM-yyyy}", DateTime.Now);
+                    r_HRSuggetions.CreatedDate = string.Format("{0:dd-MMM-yyyy}", DateTime.Now);
+                    // Convert.ToInt32 throws on a non-numeric user id, which lands in the catch
+                    // below.
+                    r_HRSuggetions.CreatedBy =Convert.ToInt32(Common.gUserId);
+                    // A null result shows no message at all.
+                    var objres = await oPushService.pushSuggestionss(r_HRSuggetions);
+                    if (objres != null)
+                    {
+
+                        if (objres.Message == "Success")
+                        {
+                            await DisplayAlert(Common.gApplicationName, "Thank you for contacting HR. we will get back to you within 48hours.", "OK");
+
+                        }
+                        else
+                        {
+                            await DisplayAlert(Common.gApplicationName, objres.Message, "OK");
+
+
+                        }
+
+
+
+                    }
+
+
+
+
+                }
+
+                catch (Exception ex)
+                {
+                    // The exception is swallowed without telling the user; control falls through
+                    // to closing the page.
+                    string m = ex.Message;
+                }
+
+
+
+
+
+
+            }
+
+            // Reached after a handled submit, including a failed or null response or a caught
+            // exception, so the page closes whatever the outcome; only the two empty-field checks
+            // return early and keep the page open.
+            await Navigation.PopAsync();
+        }
+
+        void Button_Clicked_1(object sender, EventArgs e)
+        {
+         
+            // Clears both fields but leaves the page open.
+            txtTitile.Text = "";
+            txtDescription.Text = "";
+        }
+    }
+}

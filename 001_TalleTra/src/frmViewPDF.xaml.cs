@@ -1,0 +1,67 @@
+using TalleTra.Extensions;
+using TalleTra.Services;
+using System;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TalleTra
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class frmViewPDF : ContentPage
+    {
+        public frmViewPDF(string FileName, string FilePath)
+        {
+            InitializeComponent();
+            sFileName = FileName;
+            sFilePath = FilePath;
+            pdfDocEntity.FileName = sFileName;
+            pdfDocEntity.Url = sFilePath;
+            TalleTra.General.Common.FilePath_ = sFilePath;
+            SetBusyIndicator(true);
+            DisplayData();
+        }
+
+        private void SetBusyIndicator(bool isBusyIndicatorIsVisible)
+        {
+            BusyIndicator.IsRunning = BusyIndicator.IsVisible = isBusyIndicatorIsVisible;
+        }
+
+        TalleTra.Model.APIStaus oAPIStatus;
+        string sBase64 = string.Empty;
+        PushService oPushService = new PushService();
+        string sFileName = string.Empty;
+        string sFilePath = string.Empty;
+        TalleTra.Model.PdfDocEntity pdfDocEntity = new TalleTra.Model.PdfDocEntity();
+
+        public async void DisplayData()
+        {
+            try
+            {
+                // Drops every "Root/" occurrence in the path, not only a leading one, before it is
+                // sent as FolderPath.
+                sFilePath = sFilePath.Replace("Root/", "");
+                var psModel = new TalleTra.Model.PDFDataInBase64() { Field = sFileName, ApplicationType = "PDF", FolderPath = sFilePath };
+
+                this.oAPIStatus = await oPushService.GetPDFInbase64Formate(psModel);
+
+                // A null response or empty message leaves the busy indicator running, because it
+                // is cleared only on success.
+                if (this.oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
+                {
+                    var imageBytes = Convert.FromBase64String(oAPIStatus.Message);
+                    // Writes the bytes through the platform's ISaveAndLoad implementation and gets
+                    // back the string that is then given to the viewer.
+                    var imgsource = await DependencyService.Get<ISaveAndLoad>().SavePDF(sFileName, imageBytes);
+
+                    pdfViewer.Uri = imgsource;
+                    SetBusyIndicator(false);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                var msg = ex.Message;
+            }
+        }
+    }
+}
