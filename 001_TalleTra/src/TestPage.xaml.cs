@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TalleTra
 {
-    [XamlFilePath("TestPage.xaml")]
     public partial class TestPage : ContentPage
     {
         List<Items> listItems = new List<Items>();

@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using TalleTra.General;
-using TalleTra.Models;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,6 @@
 using System;
 using TalleTra.Services;
 using TalleTra.Model;
-using TalleTra.DB;
 using TalleTra.General;
 using Newtonsoft.Json;
 using Xamarin.Forms;

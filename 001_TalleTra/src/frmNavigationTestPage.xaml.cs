@@ -5,7 +5,6 @@ using TalleTra.General;
 using TalleTra.Model;
 using TalleTra.Services;
 using TalleTra.ViewModels;
-using PCLStorage;
 using Xamarin.Forms;
 
 namespace TalleTra

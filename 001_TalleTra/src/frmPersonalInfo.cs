@@ -3,15 +3,10 @@ using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Internals;
 using ZXing;
 using ZXing.Common;
-using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
-using Xamarin.Forms.CarouselView;
 using System.Net.Http;
 using TalleTra.General;
 using System.Net.Http.Headers;
-using TalleTra.Classes;
-using TalleTra.Views;
-using TalleTra.Views.Sp;
 using FFImageLoading.Forms;
 
 namespace TalleTra

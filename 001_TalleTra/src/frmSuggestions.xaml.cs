@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 using TalleTra.Model;
 using TalleTra.Services;
 using TalleTra.General;
-using Plugin.Connectivity;
 
 
 namespace TalleTra

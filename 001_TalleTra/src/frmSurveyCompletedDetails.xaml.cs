@@ -1,13 +1,221 @@
-using TalleTra.Helper;
-using TalleTra.Helpers;
+using TalleTra.General;
 using TalleTra.Model;
-using Newtonsoft.Json;
-using PCLStorage;
+using TalleTra.Services;
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Newtonsoft.Json;
 
-namespace TalleTra {
-    public partial class frmSurveyCompletedDetails : ContentPage {
+namespace TalleTra
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class frmSurveyCompletedDetails : ContentPage
+    {
+        /// <summary>
+        /// Controls built by InitializeComponent; each is assigned once there.
+        /// </summary>
+        private RelativeLayout Layout3days, Layout7days, Layout14days, Layout30days;
+        private Image threeday, img2, img3, Img4;
+        private Label LabelSevendayscount, LabelFifteendayscount, LabelThirtydayscount, LabelSixtydayscount;
+        private Label LabelNoorders;
+        private ListView listviewAcceptedQuestions;
+
+
+        /// <summary>
+        /// Sorted newest first by DisplayData, so each period's list, which filters this array,
+        /// shows the most recently updated surveys at the top.
+        /// </summary>
+        SurveyDetails[] colSurveyDetails;
+        PullService oPullService;
+        ObservableCollection<SurveyDetails> ObsebProducts { get; set; }
+        /// <summary>
+        /// Only "Completed" and "Rejected" set a status; any other name leaves sStatus empty, so
+        /// the counts and lists only include surveys whose status equals that empty string.
+        /// </summary>
+        string sPageName = string.Empty;
+        string sStatus = string.Empty;
+        public frmSurveyCompletedDetails(string PageName)
+        {
+            InitializeComponent();
+            sPageName = PageName;
+            if (sPageName == "Completed")
+            {
+                sStatus = Common.StatusCompleted;
+            }
+            else if (sPageName == "Rejected")
+            {
+                sStatus = Common.StatusReject;
+            }
+            // DisplayData is async void and is not awaited, so the constructor returns before the
+            // data arrives; the labels and tap handlers are set up only after the fetch completes.
+            DisplayData();
+        }
+        
+        public async void DisplayData()
+        {
+            oPullService = new PullService();
+            colSurveyDetails = await oPullService.getServiceDetails();
+            if (colSurveyDetails != null)
+            {
+                if (colSurveyDetails.Count() > 0)
+                {
+                    colSurveyDetails = colSurveyDetails.OrderByDescending(date => date.SurveyUpdatedDate).ToArray();
+                    // The periods are measured from midnight today, not from now. For example, if
+                    // today is the 20th, this counts updates on or after the 13th, the next label
+                    // counts from the 5th up to before the 13th, and so on. Each lower bound is
+                    // inclusive and each upper bound exclusive, so no survey falls into two
+                    // periods.
+                    LabelSevendayscount.Text = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-7)).Count().ToString();
+                    LabelFifteendayscount.Text = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-7) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-15)).Count().ToString();
+                    LabelThirtydayscount.Text = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-15) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-30)).Count().ToString();
+                    // Surveys updated more than 60 days before today are not counted in any
+                    // period.
+                    LabelSixtydayscount.Text = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-30) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-60)).Count().ToString();
+                }
+                else
+                {
+                    // Zero is written as "0" because the tap handlers compare the label text with
+                    // "0" to decide between the list and the no-orders message.
+                    LabelSevendayscount.Text = "0";
+                    LabelFifteendayscount.Text = "0";
+                    LabelThirtydayscount.Text = "0";
+                    LabelSixtydayscount.Text = "0";
+                }
+            }
+            else
+            {
+                LabelSevendayscount.Text = "0";
+                LabelFifteendayscount.Text = "0";
+                LabelThirtydayscount.Text = "0";
+                LabelSixtydayscount.Text = "0";
+            }
+
+            // The handlers are registered even when nothing was fetched. With a null array every
+            // count is "0", so the branches that would filter colSurveyDetails are never reached.
+            var threedaytap = new TapGestureRecognizer();
+            threedaytap.Tapped += (s, e) =>
+            {
+                // The decision goes by the label text set during loading. The list filter below is
+                // evaluated again against DateTime.Today, so its contents can differ from the
+                // count if the date has changed since loading.
+                if (LabelSevendayscount.Text == "0")
+                {
+                    // Every period handler marks its own circle as active and resets the other
+                    // three, so exactly one period appears selected at a time.
+                    threeday.Source = "activecirclewhiteborder2.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    listviewAcceptedQuestions.IsVisible = false;
+                    LabelNoorders.IsVisible = true;
+                }
+                else
+                {
+                    // This ItemsSource uses the same condition as the count above, so the list
+                    // matches the displayed number.
+                    listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-7));
+                    threeday.Source = "activecirclewhiteborder2.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    LabelNoorders.IsVisible = false;
+                    listviewAcceptedQuestions.IsVisible = true;
+                }
+            };
+            Layout3days.GestureRecognizers.Add(threedaytap);
+
+            var sevendaytap = new TapGestureRecognizer();
+            sevendaytap.Tapped += (s, e) =>
+            {
+                if (LabelFifteendayscount.Text == "0")
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "activecirclewhiteborder2.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    listviewAcceptedQuestions.IsVisible = false;
+                    LabelNoorders.IsVisible = true;
+                }
+                else
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "activecirclewhiteborder2.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-7) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-15));
+                    LabelNoorders.IsVisible = false;
+                    listviewAcceptedQuestions.IsVisible = true;
+                }
+            };
+            Layout7days.GestureRecognizers.Add(sevendaytap);
+
+            var fifteendaytap = new TapGestureRecognizer();
+            fifteendaytap.Tapped += (s, e) =>
+            {
+                if (LabelThirtydayscount.Text == "0")
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "activecirclewhiteborder2.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    listviewAcceptedQuestions.IsVisible = false;
+                    LabelNoorders.IsVisible = true;
+                }
+                else
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "activecirclewhiteborder2.png";
+                    Img4.Source = "circlewhiteborder.png";
+                    listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-15) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-30));
+                    LabelNoorders.IsVisible = false;
+                    listviewAcceptedQuestions.IsVisible = true;
+                }
+            };
+            Layout14days.GestureRecognizers.Add(fifteendaytap);
+
+            var thirtydaytap = new TapGestureRecognizer();
+            thirtydaytap.Tapped += (s, e) =>
+            {
+                if (LabelSixtydayscount.Text == "0")
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "activecirclewhiteborder2.png";
+                    listviewAcceptedQuestions.IsVisible = false;
+                    LabelNoorders.IsVisible = true;
+                }
+                else
+                {
+                    threeday.Source = "circlewhiteborder.png";
+                    img2.Source = "circlewhiteborder.png";
+                    img3.Source = "circlewhiteborder.png";
+                    Img4.Source = "activecirclewhiteborder2.png";
+                    listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-30) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-60));
+                    LabelNoorders.IsVisible = false;
+                    listviewAcceptedQuestions.IsVisible = true;
+                }
+            };
+            Layout30days.GestureRecognizers.Add(thirtydaytap);
+        }
+
+        private void listviewAcceptedQuestions_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            // Only completed surveys open their answers; tapping a rejected survey does nothing.
+            if (sPageName == "Completed")
+            {
+                var listdata = e.Item as SurveyDetails;
+                // The selection is cleared so the same row can be tapped again and raise
+                // ItemTapped.
+                listviewAcceptedQuestions.SelectedItem = null;
+                Navigation.PushAsync(new frmCompletedQuestions("Completed", listdata.ServeyID, listdata.SPersonId, listdata.ServeyName) { Title = listdata.ServeyName });
+            }
+        }
+
+
         /// <summary>
         /// Builds the page in code: four count circles in a 2x2 grid, hidden no-orders label,
         /// tappable list.
@@ -200,6 +408,164 @@ namespace TalleTra {
             pageLayout.Children.Add(listviewAcceptedQuestions);
 
             Content = pageLayout;
+        }
+
+
+        private sealed partial class cd
+        {
+            /// <summary>
+            /// Values handed over by the calling screen, kept as given.
+            /// </summary>
+            internal object[] parentValues;
+            /// <summary>
+            /// Link back to the owning page.
+            /// </summary>
+            internal frmSurveyCompletedDetails root;
+
+            /// <summary>
+            /// Builds a fresh cell with its own controls on every call, so each list item gets a
+            /// separate set of labels. It returns the cell as object for use as a template factory.
+            /// </summary>
+            internal object LoadDataTemplate()
+            {
+                Grid grid = new Grid
+                {
+                    Margin = new Thickness(10d, 5d, 10d, 5d),
+                    Padding = new Thickness(5d),
+                    BackgroundColor = Color.Silver
+                };
+                // There is one Auto row per field, so the row indices 0–3 passed to Children.Add
+                // must stay in step with these four rows.
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+                // The two star columns split whatever width is left after the fixed separator
+                // column, in a 3:7 ratio. For example, a 303-unit inner width leaves 300, giving
+                // 90 for captions and 210 for values.
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3d, GridUnitType.Star) });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3d) });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(7d, GridUnitType.Star) });
+
+                Label lblSurveyNameCaption = new Label
+                {
+                    Text = "Survey Name",
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                // Children.Add takes the column before the row, so this places the caption at
+                // column 0, row 0.
+                grid.Children.Add(lblSurveyNameCaption, 0, 0);
+                Label lblSurveyNameSeparator = new Label
+                {
+                    Text = ":",
+                    FontSize = 18d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand
+                };
+                grid.Children.Add(lblSurveyNameSeparator, 1, 0);
+                Label lblSurveyName = new Label
+                {
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                // The path is matched by name against the bound item's property, spelled exactly
+                // as written here. A name that doesn't match leaves the value blank without
+                // raising an error.
+                lblSurveyName.SetBinding(Label.TextProperty, "ServeyName");
+                grid.Children.Add(lblSurveyName, 2, 0);
+
+                Label lblCategoryCaption = new Label
+                {
+                    Text = "Category",
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                grid.Children.Add(lblCategoryCaption, 0, 1);
+                Label lblCategorySeparator = new Label
+                {
+                    Text = ":",
+                    FontSize = 18d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand
+                };
+                grid.Children.Add(lblCategorySeparator, 1, 1);
+                Label lblCategory = new Label
+                {
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                lblCategory.SetBinding(Label.TextProperty, "CategoryName");
+                grid.Children.Add(lblCategory, 2, 1);
+
+                Label lblRequestedByCaption = new Label
+                {
+                    Text = "Req.By",
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                grid.Children.Add(lblRequestedByCaption, 0, 2);
+                Label lblRequestedBySeparator = new Label
+                {
+                    Text = ":",
+                    FontSize = 18d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand
+                };
+                grid.Children.Add(lblRequestedBySeparator, 1, 2);
+                Label lblRequestedBy = new Label
+                {
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                lblRequestedBy.SetBinding(Label.TextProperty, "RequestedBy");
+                grid.Children.Add(lblRequestedBy, 2, 2);
+
+                Label lblDateCaption = new Label
+                {
+                    Text = "Date",
+                    FontAttributes = FontAttributes.Bold,
+                    FontSize = 15d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                grid.Children.Add(lblDateCaption, 0, 3);
+                Label lblDateSeparator = new Label
+                {
+                    Text = ":",
+                    FontSize = 18d,
+                    TextColor = Color.White,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand
+                };
+                grid.Children.Add(lblDateSeparator, 1, 3);
+                Label lblDate = new Label
+                {
+                    TextColor = Color.White,
+                    FontSize = 15d,
+                    HorizontalOptions = LayoutOptions.StartAndExpand
+                };
+                // The value shows as a two-digit day, the month's abbreviated name from the
+                // current culture, and a four-digit year, joined by hyphens.
+                lblDate.SetBinding(Label.TextProperty, new Binding("SurveyUpdatedDate", stringFormat: "{0:dd-MMM-yyyy}"));
+                grid.Children.Add(lblDate, 2, 3);
+
+                StackLayout stackLayout = new StackLayout();
+                stackLayout.Children.Add(grid);
+                // List rows must be a Cell, and ViewCell is what lets an arbitrary layout serve as
+                // a row.
+                ViewCell viewCell = new ViewCell();
+                viewCell.View = stackLayout;
+                return viewCell;
+            }
         }
     }
 }

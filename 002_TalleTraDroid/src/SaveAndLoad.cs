@@ -5,6 +5,8 @@ using Xamarin.Forms;
 using Environment = System.Environment;
 using Android.OS;
 
+[assembly: Dependency(typeof(TalleTra.Droid.SaveAndLoad))]
+
 namespace TalleTra.Droid
 {
     /// <summary>
