@@ -24,6 +24,7 @@ namespace TalleTra
         {
             InitializeComponent();
             labelDateAndTime.Text = "Today :" + DateTime.Now.ToString("dd-MMM-yyyy hh:mm tt");
+            APICalling();
         }
         #endregion 
         #region Calling Function 
