@@ -37,6 +37,12 @@ namespace Phone
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => Dialog(args, "ALERT " + args.Title + ": " + args.Message + " [" + string.Join("/", new[] { args.Accept, args.Cancel }.Where(b => b != null)) + "]"));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => Dialog(args, "SHEET " + args.Title + ": [" + string.Join("/", args.Buttons.Append(args.Cancel).Where(b => !string.IsNullOrEmpty(b))) + "]"));
             App = new TalleTra.App();
+            // A new MainPage replaces the whole screen, its modal pages too, as the OS does.
+            App.PropertyChanged += (s, e) =>
+            {
+                while (e.PropertyName == nameof(Application.MainPage) && App.MainPage.Navigation.ModalStack.Count > 0)
+                    App.MainPage.Navigation.PopModalAsync(false);
+            };
             Idle();
         }
 
@@ -126,7 +132,16 @@ namespace Phone
             {
                 ((IVisualElementController)oPage).IsPlatformEnabled = true;
             }
+            // The pages on screen appear, and those that left it disappear.
+            var colShown = Chain().Concat(Menu != null ? new[] { Menu.Master } : new Page[0]).ToList();
+            foreach (Page oPage in colOnScreen.Except(colShown).ToList())
+                ((IPageController)oPage).SendDisappearing();
+            foreach (Page oPage in colShown)
+                ((IPageController)oPage).SendAppearing();
+            colOnScreen = colShown;
         }
+
+        List<Page> colOnScreen = new List<Page>();
 
         static IEnumerable<Page> Pages(Page oPage)
         {
