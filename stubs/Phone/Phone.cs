@@ -34,7 +34,7 @@ namespace Phone
             {
                 TalleTra.General.Common.gApplicationURL = url.EndsWith("/") ? url : url + "/";
             }
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => Dialog(args, "ALERT " + args.Title + ": " + args.Message + " [" + string.Join("/", new[] { args.Accept, args.Cancel }.Where(b => b != null)) + "]"));
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => Dialog(args, "ALERT " + args.Title + ": " + Norm(args.Message) + " [" + string.Join("/", new[] { args.Accept, args.Cancel }.Where(b => b != null)) + "]"));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => Dialog(args, "SHEET " + args.Title + ": [" + string.Join("/", args.Buttons.Append(args.Cancel).Where(b => !string.IsNullOrEmpty(b))) + "]"));
             App = new TalleTra.App();
             // A new MainPage replaces the whole screen, its modal pages too, as the OS does.
