@@ -11,7 +11,7 @@ using Xamarin.Forms.Internals;
 
 namespace Phone
 {
-    public class Phone
+    public class Phone : IDisposable
     {
         public readonly MainQueue Queue = new MainQueue();
         readonly List<object> colDialogs = new List<object>();
@@ -26,7 +26,7 @@ namespace Phone
         public void Start(bool ios, bool tablet, string url)
         {
             SynchronizationContext.SetSynchronizationContext(Queue);
-            var oServices = new PhoneServices(Queue, ios ? Device.iOS : Device.Android);
+            var oServices = new PhoneServices(Queue, ios ? Device.iOS : Device.Android, Log);
             Device.PlatformServices = oServices;
             Device.SetIdiom(tablet ? TargetIdiom.Tablet : TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(oServices);
@@ -44,6 +44,15 @@ namespace Phone
                     App.MainPage.Navigation.PopModalAsync(false);
             };
             Idle();
+        }
+
+        /// <summary>
+        /// The OS closes the app: it no longer gets the app's alerts and sheets.
+        /// </summary>
+        public void Dispose()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
         }
 
         void Dialog(object args, string sText)
@@ -206,6 +215,7 @@ namespace Phone
         /// </summary>
         public string Run(string sLine)
         {
+            SynchronizationContext.SetSynchronizationContext(Queue);
             string[] colWords = sLine.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string sVerb = colWords.Length > 0 ? colWords[0] : "show";
             string sRest = sLine.Trim().Length > sVerb.Length ? sLine.Trim().Substring(sVerb.Length).Trim() : "";

@@ -40,10 +40,12 @@ namespace Phone
     public class PhoneServices : IPlatformServices, ISystemResourcesProvider
     {
         readonly MainQueue oQueue;
+        readonly Action<string> oLog;
 
-        public PhoneServices(MainQueue queue, string runtimePlatform)
+        public PhoneServices(MainQueue queue, string runtimePlatform, Action<string> log)
         {
             oQueue = queue;
+            oLog = log;
             RuntimePlatform = runtimePlatform;
         }
 
@@ -67,7 +69,7 @@ namespace Phone
             }, null), null, interval, Timeout.InfiniteTimeSpan);
         }
 
-        public void OpenUriAction(Uri uri) => Console.WriteLine("OPEN " + uri);
+        public void OpenUriAction(Uri uri) => oLog("OPEN " + uri);
 
         public Assembly[] GetAssemblies()
         {

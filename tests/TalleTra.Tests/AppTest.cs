@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using Microsoft.AspNetCore.Builder;
+using Server;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace TalleTra.Tests
+{
+    /// <summary>
+    /// Each test gets the server stand-in on its seed data and the app started on the phone stand-in.
+    /// </summary>
+    public abstract class AppTest : IDisposable
+    {
+        protected readonly State State = State.Load(AppContext.BaseDirectory);
+        protected readonly WebApplication Backend;
+        protected Phone.Phone Phone;
+        protected string Screen;
+
+        protected AppTest()
+        {
+            Backend = Server.Backend.Create(0, State);
+            System.Threading.Tasks.Task.Run(() => Backend.StartAsync()).GetAwaiter().GetResult();
+            StartPhone();
+        }
+
+        protected void StartPhone(bool ios = false, bool tablet = false)
+        {
+            Phone?.Dispose();
+            Phone = new Phone.Phone();
+            Phone.Start(ios, tablet, Backend.Urls.First());
+            Screen = Phone.Flush() + Phone.Screen();
+        }
+
+        /// <summary>
+        /// Runs phone commands, one a line, and keeps what the last one showed.
+        /// </summary>
+        protected string Do(params string[] colCommands)
+        {
+            foreach (string sCommand in colCommands)
+            {
+                Screen = Phone.Run(sCommand);
+            }
+            return Screen;
+        }
+
+        protected void SignIn(string sName = "asha", string sPassword = "asha123")
+        {
+            Do("tap arrow", "tap SIGN IN", "type entryUserName " + sName, "type entryPassword " + sPassword, "tap SIGN IN");
+        }
+
+        public void Dispose()
+        {
+            Phone.Dispose();
+            System.Threading.Tasks.Task.Run(() => Backend.StopAsync()).GetAwaiter().GetResult();
+        }
+    }
+}
