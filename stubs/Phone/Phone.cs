@@ -28,6 +28,8 @@ namespace Phone
             SynchronizationContext.SetSynchronizationContext(Queue);
             var oServices = new PhoneServices(Queue, ios ? Device.iOS : Device.Android, Log);
             Device.PlatformServices = oServices;
+            // The OS gives the app its documents folder.
+            Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
             Device.SetIdiom(tablet ? TargetIdiom.Tablet : TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(oServices);
             if (!string.IsNullOrEmpty(url))
