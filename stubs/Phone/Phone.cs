@@ -30,6 +30,7 @@ namespace Phone
             Device.PlatformServices = oServices;
             // The OS gives the app its documents folder.
             Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create);
+            Device.Info = new PhoneServices.PhoneInfo();
             Device.SetIdiom(tablet ? TargetIdiom.Tablet : TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(oServices);
             if (!string.IsNullOrEmpty(url))

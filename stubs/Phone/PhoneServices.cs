@@ -106,6 +106,13 @@ namespace Phone
 
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
 
+        public class PhoneInfo : DeviceInfo
+        {
+            public override Size PixelScreenSize => new Size(1080, 1920);
+            public override Size ScaledScreenSize => new Size(360, 640);
+            public override double ScalingFactor => 3;
+        }
+
         class PhoneTicker : Ticker
         {
             protected override void EnableTimer()

@@ -50,6 +50,19 @@ namespace TalleTra.Tests
             Do("tap arrow", "tap SIGN IN", "type entryUserName " + sName, "type entryPassword " + sPassword, "tap SIGN IN");
         }
 
+        /// <summary>
+        /// The screen line that follows the line showing sLabel.
+        /// </summary>
+        protected string After(string sLabel)
+        {
+            var colLines = Screen.Split('\n').Select(l => l.Trim()).ToList();
+            return colLines[colLines.IndexOf(sLabel) + 1];
+        }
+
+        protected Invitation Invitation(int iId) => State.Invitations.Single(i => i.SurveyInvetoryID == iId);
+
+        protected T Field<T>(string sName) => (T)(object)Phone.Named(sName);
+
         public void Dispose()
         {
             Phone.Dispose();
