@@ -8,6 +8,7 @@ using TalleTra.Services;
 using System.Collections.Generic;
 using System.Linq;
 using System.Collections.ObjectModel;
+using System.Threading.Tasks;
 
 namespace TalleTra
 {
@@ -64,30 +65,44 @@ namespace TalleTra
         /// </summary>
         public async void DisplayData()
         {
-            PullService oPullService = new PullService();
-            SurveyQuestions[] colSurveyQuestions = await oPullService.getServiceQuestions(iSurveyId);
-            oSurveyInventaryIdGet = await oPullService.getSuveyInventaryId(iSurveyId, iPersonId);
-            OpenTextOptions[] colOpenTextOptions = await oPullService.GetOpenTextOptions();
-            if (colSurveyQuestions == null || oSurveyInventaryIdGet == null || colOpenTextOptions == null)
+            OpenTextOptions[] colOpenTextOptions = await new PullService().GetOpenTextOptions();
+            oSurveyInventaryIdGet = await LoadQuestions(iSurveyId, iPersonId, ObsebSurveyQuestions);
+            if (oSurveyInventaryIdGet == null || colOpenTextOptions == null)
             {
                 await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
                 return;
             }
             iMaxCharacters = colOpenTextOptions.Select(o => o.MaxCharacters).DefaultIfEmpty().Max();
-            R_Surveyanswerinventories[] colAnswers = await oPullService.getSurveyAnswerByInvetoryID(oSurveyInventaryIdGet.SurveyInvetoryID) ?? new R_Surveyanswerinventories[0];
-            foreach (var oItem in colSurveyQuestions)
-            {
-                R_Surveyanswerinventories oAnswer = colAnswers.FirstOrDefault(a => a.QuestionCode == oItem.QuestionCode);
-                oItem.SetAnswer(oAnswer?.AnswerOption);
-                oItem.AnswerFilledOrNot = oAnswer != null;
-                ObsebSurveyQuestions.Add(oItem);
-            }
             LoadingData.IsRunning = false;
             LoadingData.IsVisible = false;
             if (ObsebSurveyQuestions.Count > 0)
             {
                 FillQuestions();
             }
+        }
+
+        /// <summary>
+        /// Fills colQuestions with the survey's questions, each with the answer saved for the
+        /// person's invitation; gives the invitation, or null when a load fails.
+        /// </summary>
+        internal static async Task<SurveyInventaryIdGet> LoadQuestions(int iSurveyId, int iPersonId, ObservableCollection<SurveyQuestions> colQuestions)
+        {
+            PullService oPullService = new PullService();
+            SurveyQuestions[] colSurveyQuestions = await oPullService.getServiceQuestions(iSurveyId);
+            SurveyInventaryIdGet oInventary = await oPullService.getSuveyInventaryId(iSurveyId, iPersonId);
+            if (colSurveyQuestions == null || oInventary == null)
+            {
+                return null;
+            }
+            R_Surveyanswerinventories[] colAnswers = await oPullService.getSurveyAnswerByInvetoryID(oInventary.SurveyInvetoryID) ?? new R_Surveyanswerinventories[0];
+            foreach (var oItem in colSurveyQuestions)
+            {
+                R_Surveyanswerinventories oAnswer = colAnswers.FirstOrDefault(a => a.QuestionCode == oItem.QuestionCode);
+                oItem.SetAnswer(oAnswer?.AnswerOption);
+                oItem.AnswerFilledOrNot = oAnswer != null;
+                colQuestions.Add(oItem);
+            }
+            return oInventary;
         }
 
         /// <summary>

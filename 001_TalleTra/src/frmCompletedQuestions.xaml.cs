@@ -359,21 +359,11 @@ namespace TalleTra
         /// </summary>
         public async void DisplayData()
         {
-            PullService oPullService = new PullService();
-            SurveyQuestions[] colSurveyQuestions = await oPullService.getServiceQuestions(iSurveyId);
-            oSurveyInventaryIdGet = await oPullService.getSuveyInventaryId(iSurveyId, iPersonId);
-            if (colSurveyQuestions == null || oSurveyInventaryIdGet == null)
+            oSurveyInventaryIdGet = await frmAcceptedQuestions.LoadQuestions(iSurveyId, iPersonId, ObsebSurveyQuestions);
+            if (oSurveyInventaryIdGet == null)
             {
                 await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
                 return;
-            }
-            R_Surveyanswerinventories[] colAnswers = await oPullService.getSurveyAnswerByInvetoryID(oSurveyInventaryIdGet.SurveyInvetoryID) ?? new R_Surveyanswerinventories[0];
-            foreach (var oItem in colSurveyQuestions)
-            {
-                R_Surveyanswerinventories oAnswer = colAnswers.FirstOrDefault(a => a.QuestionCode == oItem.QuestionCode);
-                oItem.SetAnswer(oAnswer?.AnswerOption);
-                oItem.AnswerFilledOrNot = oAnswer != null;
-                ObsebSurveyQuestions.Add(oItem);
             }
             LoadingData.IsRunning = false;
             LoadingData.IsVisible = false;
