@@ -82,7 +82,9 @@ namespace TalleTra.Tests
         public void AnswerSurvey_EveryType_CompletesIt_AndTheAnswersShowAfterwards()
         {
             Dashboard();
-            Do("tap gridSurvey", "row 0", "answer Accept", "tap HAPPY", "tap Next", "tap Flexible hours", "tap Next", "tap 7", "tap Next",
+            Do("tap gridSurvey", "row 0", "answer Accept", "tap HAPPY", "tap Next", "tap Flexible hours", "tap Prev");
+            Assert.Contains("1. How do you feel at work this week?", Screen);
+            Do("tap Next", "tap Next", "tap 7", "tap Next",
                 "type EditorAnswer More quiet rooms", "tap Submit");
             Assert.Contains("Thank you for completing the survey", Screen);
             Invitation oInvitation = Invitation(101);
