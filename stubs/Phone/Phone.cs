@@ -175,23 +175,7 @@ namespace Phone
         /// The page the user sees: the top modal page, else the shown page inside menus, stacks
         /// and tabs.
         /// </summary>
-        public Page Current
-        {
-            get
-            {
-                var colModals = App.MainPage.Navigation.ModalStack;
-                return colModals.Count > 0 ? Shown(colModals[colModals.Count - 1]) : Shown(App.MainPage);
-            }
-        }
-
-        static Page Shown(Page oPage)
-        {
-            if (oPage is MasterDetailPage oMaster) return Shown(oMaster.Detail);
-            if (oPage is NavigationPage oNav) return Shown(oNav.CurrentPage);
-            if (oPage is CarouselPage oCarousel) return oCarousel.CurrentPage;
-            if (oPage is TabbedPage oTabbed) return oTabbed.CurrentPage;
-            return oPage;
-        }
+        public Page Current => Chain().Last();
 
         /// <summary>
         /// The pages from the root to the shown one, whose fields name the views.
@@ -426,7 +410,7 @@ namespace Phone
         {
             var sb = new StringBuilder();
             Page oPage = Current;
-            sb.AppendLine("== " + string.Join(" > ", Chain().Append(oPage).Distinct().Where(p => p.GetType().Namespace == "TalleTra").Select(p => p.GetType().Name)) + (string.IsNullOrEmpty(oPage.Title) ? "" : " \"" + oPage.Title + "\"") + " ==");
+            sb.AppendLine("== " + string.Join(" > ", Chain().Where(p => p.GetType().Namespace == "TalleTra").Select(p => p.GetType().Name)) + (string.IsNullOrEmpty(oPage.Title) ? "" : " \"" + oPage.Title + "\"") + " ==");
             MultiPage<Page> oTabs = Chain().OfType<MultiPage<Page>>().LastOrDefault();
             if (oTabs is TabbedPage) sb.AppendLine("tabs: " + string.Join(" | ", oTabs.Children.Select(p => p == oTabs.CurrentPage ? "*" + p.Title : p.Title)));
             var colToolbar = Chain().SelectMany(p => p.ToolbarItems).Where(t => !string.IsNullOrEmpty(t.Text)).Select(t => "[" + t.Text + "]").ToList();

@@ -40,7 +40,8 @@ namespace TalleTra.Tests
             Assert.Equal(State.FileContents["EAMDOCS/Policies/leave-policy.pdf"], File.ReadAllBytes(sPath));
             Assert.Contains("== frmViewImage \"dress-code.png\"", Do("back", "row 1"));
             Assert.Contains("(picture)", Screen);
-            Assert.Equal("0", Do("back", "back").Length > 0 ? Field<BadgeView>("lblCountPolicies").Text : null);
+            Do("back", "back");
+            Assert.Equal("0", Field<BadgeView>("lblCountPolicies").Text);
         }
 
         [Fact]
@@ -95,7 +96,8 @@ namespace TalleTra.Tests
             Assert.DoesNotContain("Reason :", Screen);
             Do("back", "tap Rejected");
             Assert.Contains("row 0: ID : CLS-3 Status : Rejected Title : Vehicles", Screen);
-            Assert.Equal("Pictures are missing", Do("row 0").Length > 0 ? After("Reason :") : null);
+            Do("row 0");
+            Assert.Equal("Pictures are missing", After("Reason :"));
             Do("back", "tap New");
             Assert.Contains("row 0: ID : CLS-2 Status : New Title : Furniture", Screen);
             Assert.DoesNotContain("row 1:", Screen);
@@ -111,7 +113,8 @@ namespace TalleTra.Tests
             Do("type entryTitle Stroller", "type entryDescription Foldable", "type entryItemName Pram");
             Assert.Contains("Please enter Quantity.", Do("tap SUBMIT"));
             Assert.Contains("Please enter Quantity.", Do("type entryPrice 1500.50"));
-            Assert.Equal("3001.00", Do("type entryQuantity 2").Length > 0 ? After("Total Price :") : null);
+            Do("type entryQuantity 2");
+            Assert.Equal("3001.00", After("Total Price :"));
             Do("pick pickerGroup 1", "tap gridCamera", "tap gridGallery", "tap gridCamera");
             Assert.Contains("Only 3 Images allowed", Do("tap gridGallery"));
             Do("answer NO", "tap SUBMIT");

@@ -18,6 +18,11 @@ namespace TalleTra.Tests
             Do("tap HAPPINESS");
         }
 
+        /// <summary>
+        /// The counts shown under the 7, 15, 30 and 60 days circles.
+        /// </summary>
+        string[] Buckets() => Screen.Split('\n').Select(l => l.Trim()).SkipWhile(l => l != "60 Days").Skip(1).Where(l => l.Length > 0 && char.IsDigit(l[0])).ToArray();
+
         [Fact]
         public void SurveyHome_CountsTheUsersSurveysByStatus_OnPhoneAndTablet()
         {
@@ -144,7 +149,7 @@ namespace TalleTra.Tests
         {
             Dashboard();
             Do("tap gridCompleted");
-            Assert.Equal(new[] { "1", "1", "1", "1" }, Screen.Split('\n').Select(l => l.Trim()).SkipWhile(l => l != "60 Days").Skip(1).Where(l => l.Length > 0 && char.IsDigit(l[0])));
+            Assert.Equal(new[] { "1", "1", "1", "1" }, Buckets());
             Do("tap Layout7days");
             Assert.Contains("row 0: Survey Name : Training Needs", Screen);
             Assert.DoesNotContain("row 1:", Screen);
@@ -166,7 +171,7 @@ namespace TalleTra.Tests
             Invitation(108).SurveyUpdatedDate = DateTime.Today.AddDays(-60).AddSeconds(-1);
             Dashboard();
             Do("tap gridCompleted");
-            Assert.Equal(new[] { "1", "1", "1", "0" }, Screen.Split('\n').Select(l => l.Trim()).SkipWhile(l => l != "60 Days").Skip(1).Where(l => l.Length > 0 && char.IsDigit(l[0])));
+            Assert.Equal(new[] { "1", "1", "1", "0" }, Buckets());
         }
 
         [Fact]
