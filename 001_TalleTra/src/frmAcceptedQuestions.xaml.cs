@@ -99,7 +99,7 @@ namespace TalleTra
             {
                 R_Surveyanswerinventories oAnswer = colAnswers.FirstOrDefault(a => a.QuestionCode == oItem.QuestionCode);
                 oItem.SetAnswer(oAnswer?.AnswerOption);
-                oItem.AnswerFilledOrNot = oAnswer != null;
+                oItem.AnswerFilledOrNot = !string.IsNullOrEmpty(oAnswer?.AnswerOption);
                 colQuestions.Add(oItem);
             }
             return oInventary;

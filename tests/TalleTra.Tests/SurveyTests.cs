@@ -108,13 +108,18 @@ namespace TalleTra.Tests
         }
 
         [Fact]
-        public void AnswerSurvey_LeavingQuestionsOut_IsPartial_AndResumingSendsOnlyTheRest()
+        public void AnswerSurvey_LeavingQuestionsOut_IsPartial_AndResumingAnswersOnlyTheRest()
         {
             Dashboard();
             Do("tap gridSurvey", "row 0", "answer Accept", "tap OK", "tap Next", "tap Skip", "tap Skip", "tap Submit");
             Assert.Equal("Partially completed", Invitation(101).SurveyInventoriesStatus);
             Assert.Equal(new[] { "Q1 B", "Q2 " }, Invitation(101).Answers.Select(a => a.QuestionCode + " " + a.AnswerOption));
             Assert.Contains("Workplace Happiness", Do("tap gridAccept"));
+            Assert.Contains("disabled: HAPPY", Do("tap Workplace Happiness", "tap HAPPY"));
+            Do("tap Next", "tap Flexible hours", "tap Next", "tap 4", "tap Next", "type EditorAnswer More desks", "tap Submit");
+            Assert.Equal("Completed", Invitation(101).SurveyInventoriesStatus);
+            Assert.Equal(new[] { "Q1 B", "Q2 B", "Q3 4", "Q4 More desks" }, Invitation(101).Answers.Select(a => a.QuestionCode + " " + a.AnswerOption));
+            Do("tap gridAccept");
 
             R_Surveyanswerinventories oSavedRange = Invitation(104).Answers.Single(a => a.QuestionCode == "Q2");
             Do("tap Safety Awareness");
