@@ -1647,6 +1647,11 @@ namespace TalleTra
                     await DisplayAlert(Common.gApplicationName, _Task.Message, "OK");
                 }
             }
+            else
+            {
+                await Navigation.PopModalAsync();
+                await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
+            }
         }
         /// <summary>
         /// Keeps the editor at no more than iMaxCharacters characters. Each pass removes only the

@@ -123,7 +123,7 @@ namespace TalleTra
             catch (Exception ex)
             {
                 var message = ex.Message;
-
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
     }

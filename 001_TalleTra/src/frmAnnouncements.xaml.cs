@@ -32,10 +32,9 @@ namespace TalleTra
         {
             colAnnouncements = await oPullService.GetAllAnnouncements();
             colAllGroups = await oPullService.GetAllGroups();
-            // The sorts run before the null check below, so a null result from either service call
-            // throws here rather than being skipped.
-            colAllGroups = colAllGroups.OrderByDescending(d => d.CreatedDate).ToArray();
-            colAnnouncements = colAnnouncements.OrderByDescending(d => d.CreatedDate).ToArray();
+            // A null result from either service call is left null here and answered below.
+            colAllGroups = colAllGroups?.OrderByDescending(d => d.CreatedDate).ToArray();
+            colAnnouncements = colAnnouncements?.OrderByDescending(d => d.CreatedDate).ToArray();
             if (colAnnouncements != null && colAllGroups != null)
             {
                 // The list holds the same objects as the array, so setting ImageSource in the loop
@@ -71,6 +70,12 @@ namespace TalleTra
                     ActivityLoading.IsVisible = false;
                     ActivityLoading.IsRunning = false;
                 }
+            }
+            else
+            {
+                ActivityLoading.IsVisible = false;
+                ActivityLoading.IsRunning = false;
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
         async void ListviewAnnouncements_ItemTapped(object sender, ItemTappedEventArgs e)

@@ -179,11 +179,10 @@ namespace TalleTra
                 activityIndicator.IsVisible = true;
                 
 
-                // Hours excludes whole days, so a shift longer than 24 hours shows only the
-                // remainder: 26h 5m reads "2 Hours : 5 Minuts".
+                // Whole days count as hours, so a shift of 26h 5m reads "26 Hours : 5 Minuts".
                 TimeSpan ts = DateTime.Now - Convert.ToDateTime(objLastAttences.TimeIn);
 
-                string sTimeDiff = ts.Hours + " Hours : " + ts.Minutes + " Minuts : " + ts.Seconds + " Seconds";
+                string sTimeDiff = (int)ts.TotalHours + " Hours : " + ts.Minutes + " Minuts : " + ts.Seconds + " Seconds";
 
 
 

@@ -25,8 +25,8 @@ namespace TalleTra
         R_DMSGroups[] r_DMSGroups;
         decimal dGrandTotal;
         /// <summary>
-        /// This is a field, not a local, so every submit appends one more SubClassifiers to it. A
-        /// second submit from the same page instance sends the earlier rows again.
+        /// This is a field, not a local; each submit clears it before adding its SubClassifiers, so
+        /// a second submit from the same page instance sends only its own row.
         /// </summary>
         List<SubClassifiers> listClassifiers = new List<SubClassifiers>();
         /// <summary>
@@ -77,7 +77,7 @@ namespace TalleTra
                         var file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
                         {
                             Directory = "Sample",
-                            Name = "b2b" + DateTime.Now + ".jpg",
+                            Name = "b2b" + DateTime.Now.ToString("yyyyMMddhhmmss") + ".jpg",
                             CompressionQuality = 20,
                             CustomPhotoSize = 20
                         });
@@ -147,12 +147,12 @@ namespace TalleTra
                         }));
                         // Added after the image so the close box is drawn on top of it, in the
                         // top-right corner.
-                        layout.Children.Add(closestack, Constraint.Constant(0), Constraint.Constant(0), Constraint.RelativeToParent((parent) =>
+                        layout.Children.Add(closestack, Constraint.Constant(120), Constraint.Constant(0), Constraint.RelativeToParent((parent) =>
                         {
-                            return 150;
+                            return 30;
                         }), Constraint.RelativeToParent((parent) =>
                         {
-                            return 100;
+                            return 30;
                         }));
 
                         viewStackimage.Children.Add(layout);
@@ -200,11 +200,11 @@ namespace TalleTra
                     {
                         await CrossMedia.Current.Initialize();
 
-                        // The gallery path checks camera availability too, so a device without a
-                        // camera cannot pick from the gallery either.
-                        if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsTakePhotoSupported)
+                        // The gallery path checks only that picking photos is supported, so a
+                        // device without a camera can still pick from the gallery.
+                        if (!CrossMedia.Current.IsPickPhotoSupported)
                         {
-                            await DisplayAlert("No Camera", ":( No camera available.", "OK");
+                            await DisplayAlert("No Gallery", ":( Picking photos is not supported.", "OK");
                             return;
                         }
 
@@ -266,12 +266,12 @@ namespace TalleTra
                         {
                             return 200;
                         }));
-                        layout.Children.Add(closestack, Constraint.Constant(0), Constraint.Constant(0), Constraint.RelativeToParent((parent) =>
+                        layout.Children.Add(closestack, Constraint.Constant(120), Constraint.Constant(0), Constraint.RelativeToParent((parent) =>
                         {
-                            return 150;
+                            return 30;
                         }), Constraint.RelativeToParent((parent) =>
                         {
-                            return 100;
+                            return 30;
                         }));
 
                         viewStackimage.Children.Add(layout);
@@ -311,11 +311,12 @@ namespace TalleTra
 
         /// <summary>
         /// Copies the whole stream into memory 16 KB at a time. An empty stream gives an empty
-        /// array. The input stream is not disposed here.
+        /// array. The input stream is disposed here.
         /// </summary>
         private byte[] GetImageStreamAsBytes(Stream input)
         {
             var buffer = new byte[16 * 1024];
+            using (input)
             using (MemoryStream ms = new MemoryStream())
             {
                 int read;
@@ -348,8 +349,9 @@ namespace TalleTra
             }
         }
         /// <summary>
-        /// Checks for empty fields in the order title, description, item name, quantity, price.
-        /// Only the first missing field is reported. Group and photos are not required.
+        /// Checks for empty fields in the order title, description, item name, quantity, price;
+        /// a quantity or price that is not a number counts as missing. Only the first missing
+        /// field is reported. Group and photos are not required.
         /// </summary>
         private async void SubmitButton_Clicked(object sender, EventArgs e)
         {
@@ -373,20 +375,18 @@ namespace TalleTra
                 await DisplayAlert(General.Common.gApplicationName, "Please enter ItemName.", "OK");
                 return;
             }
-            else if (entryQuantity.Text == null || entryQuantity.Text.ToString().Equals(""))
+            else if (!int.TryParse(entryQuantity.Text, out _))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Quantity.", "OK");
                 return;
             }
-            else if (entryPrice.Text == null || entryPrice.Text.ToString().Equals(""))
+            else if (!decimal.TryParse(entryPrice.Text, out _))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Price.", "OK");
                 return;
             }
 
             // Every exit after this point must PopModalAsync, or the busy page stays on screen.
-            // That pop only happens when oAPIStatus is non-null, and a thrown upload or parse
-            // leaves it up as well.
             await Navigation.PushModalAsync(new frmBusy());
             PushService oPushService = new PushService();
 
@@ -451,7 +451,7 @@ namespace TalleTra
 
             var oSubClassifiers = new SubClassifiers
             {
-                ItemName = entryTitle.Text,
+                ItemName = entryItemName.Text,
                 Qty = Convert.ToInt32(entryQuantity.Text),
                 UnitPirce = Convert.ToDecimal(entryPrice.Text),
 
@@ -460,6 +460,7 @@ namespace TalleTra
                 CreatedBy = General.Common.gUserId,
                 CreatedDate = DateTime.Now
             };
+            listClassifiers.Clear();
             listClassifiers.Add(oSubClassifiers);
 
             var oRootClassifiers = new RootClassifiers
@@ -469,8 +470,6 @@ namespace TalleTra
             };
 
             var oAPIStatus = await oPushService.SaveClassifiers(oRootClassifiers);
-            // When the call returns null, the busy page is never dismissed and no message is
-            // shown.
             if (oAPIStatus != null)
             {
                 if (oAPIStatus.Message == "Success")
@@ -485,6 +484,11 @@ namespace TalleTra
                     await Navigation.PopModalAsync();
                     await DisplayAlert(General.Common.gApplicationName, oAPIStatus.Message, "OK");
                 }
+            }
+            else
+            {
+                await Navigation.PopModalAsync();
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
 
@@ -526,6 +530,10 @@ namespace TalleTra
 
         private void ClearButton_Clicked(object sender, EventArgs e)
         {
+            // The two amount handlers are off while RESET clears their fields, so no "Please
+            // enter" alert pops up.
+            entryQuantity.TextChanged -= entryQuantity_TextChanged;
+            entryPrice.TextChanged -= entryPrice_TextChanged;
             entryDescription.Text = "";
             entryQuantity.Text = "";
             entryTitle.Text = "";
@@ -540,10 +548,12 @@ namespace TalleTra
             // The XAML starts the total at "0", but RESET sets it to "" instead.
             lblTotalPrice.Text = "";
             listBase64Strings.Clear();
+            entryQuantity.TextChanged += entryQuantity_TextChanged;
+            entryPrice.TextChanged += entryPrice_TextChanged;
         }
 
         /// <summary>
-        /// Runs on every keystroke, including the clears made by RESET, so clearing a field pops
+        /// Runs on every keystroke but not on the clears made by RESET, so clearing a field pops
         /// the "Please enter" alert. The price is checked before the quantity.
         /// </summary>
         private async void entryPrice_TextChanged(object sender, TextChangedEventArgs e)
@@ -561,10 +571,9 @@ namespace TalleTra
                 return;
             }
 
-            // This throws on partial input such as "." or "-". The exception escapes the async
-            // void handler.
-            decimal price = Convert.ToDecimal(entryPrice.Text);
-            int quantity = Convert.ToInt32(entryQuantity.Text);
+            // Partial input such as "." or "-" counts as 0 until it is a number.
+            decimal.TryParse(entryPrice.Text, out decimal price);
+            int.TryParse(entryQuantity.Text, out int quantity);
 
             // An int multiplied by a decimal is computed in decimal. For example, 4 × 1.25 gives
             // 5.00, and ToString follows the current culture.
@@ -591,8 +600,8 @@ namespace TalleTra
                 return;
             }
 
-            decimal price = Convert.ToDecimal(entryPrice.Text);
-            int quantity = Convert.ToInt32(entryQuantity.Text);
+            decimal.TryParse(entryPrice.Text, out decimal price);
+            int.TryParse(entryQuantity.Text, out int quantity);
 
             decimal total = price * quantity;
             lblTotalPrice.Text = total.ToString();

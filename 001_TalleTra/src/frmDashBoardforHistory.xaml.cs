@@ -38,7 +38,7 @@ namespace TalleTra
                     // Each filter reads DateTime.Now again, so a survey ending at that moment
                     // could fall on either side between queries.
                     iSurveyCount = colSurveyDetails.Where(hdl => hdl.SurveyInventoriesStatus == Common.StatusNew && hdl.EndDate >= DateTime.Now).Count();
-                    iAcceptedCount = colSurveyDetails.Where(hdl => hdl.SurveyInventoriesStatus == Common.StatusAccepted || hdl.SurveyInventoriesStatus == Common.StatusPartialCompleted && hdl.EndDate >= DateTime.Now).Count();
+                    iAcceptedCount = colSurveyDetails.Where(hdl => (hdl.SurveyInventoriesStatus == Common.StatusAccepted || hdl.SurveyInventoriesStatus == Common.StatusPartialCompleted) && hdl.EndDate >= DateTime.Now).Count();
                     iCompletedCount = colSurveyDetails.Where(hdl => hdl.SurveyInventoriesStatus == Common.StatusCompleted && hdl.EndDate >= DateTime.Now).Count();
                     iRejectedCount = colSurveyDetails.Where(hdl => hdl.SurveyInventoriesStatus == Common.StatusReject && hdl.EndDate >= DateTime.Now).Count();
                     // Expired counts only surveys still in the New status whose end date has

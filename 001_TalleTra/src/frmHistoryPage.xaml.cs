@@ -30,8 +30,8 @@ namespace TalleTra
 			Banners.Add(new Banner { ImageUrl = "completed.png" }); // add your image file to resource folders
 			CarouselZoos.ItemsSource = Banners;
 
-			// The callback runs on the UI thread every 2 seconds, and returning true keeps the
-			// timer alive with no stop condition, so it keeps running for the app's lifetime.
+			// The callback runs on the UI thread every 2 seconds while the page is part of the
+			// app; once it is popped or replaced, returning false stops the timer.
 			Device.StartTimer(TimeSpan.FromSeconds(2), () =>
 			{
 				// code to run every 2 seconds
@@ -42,7 +42,7 @@ namespace TalleTra
 					SlidePosition = 0;
 				}
 				CarouselZoos.Position = SlidePosition;
-				return true;
+				return Parent != null;
 			});
 
 			// get data range 

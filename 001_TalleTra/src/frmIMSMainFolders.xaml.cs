@@ -71,6 +71,9 @@ namespace TalleTra
             catch (Exception ex)
             {
                 string ss = ex.Message.ToString();
+                ActivityLoading.IsRunning = false;
+                ActivityLoading.IsVisible = false;
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
         private async void listViewFoldersName_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -108,6 +111,7 @@ namespace TalleTra
             catch (Exception ex)
             {
                 String message = ex.Message.ToString();
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
 
@@ -140,6 +144,7 @@ namespace TalleTra
             catch (Exception ex)
             {
                 var s = ex.Message.ToString();
+                listViewFiles.EndRefresh();
             }
         }
     }

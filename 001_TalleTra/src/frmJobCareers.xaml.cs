@@ -73,6 +73,9 @@ namespace TalleTra
             catch(Exception ex)
             {
                 var exception = ex.Message;
+                ActivityLoading.IsRunning = false;
+                ActivityLoading.IsVisible = false;
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
 
@@ -143,6 +146,7 @@ namespace TalleTra
             catch (Exception ex)
             {
                 string exception = ex.Message;
+                await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
     }

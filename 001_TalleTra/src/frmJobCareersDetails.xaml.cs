@@ -52,8 +52,7 @@ namespace TalleTra
         }
 
         /// <summary>
-        /// async void: the constructor cannot await it, so the thumbnail arrives later, and an
-        /// exception after the await is not caught here.
+        /// async void: the constructor cannot await it, so the thumbnail arrives later.
         /// </summary>
         public async void DisplayData(string imageName, string fileType)
         {
@@ -69,20 +68,27 @@ namespace TalleTra
                 }
 
                 oAPIStatus = await oPushService.GetPDFInbase64Formate(oPDFDataInbase64);
-                // A null status or an empty Message adds no thumbnail; any other Message must be
-                // valid Base64, or FromBase64String throws.
+                // A null status, an empty Message or one that is not valid Base64 adds no
+                // thumbnail.
                 if (oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
                 {
-                    var empPDFVal = oAPIStatus.Message;
-                    byte[] imageBytes = System.Convert.FromBase64String(empPDFVal);
-                    Image img = new Image
+                    try
                     {
-                        Source = ImageSource.FromStream(() => new MemoryStream(imageBytes)),
-                        HeightRequest = 80,
-                        WidthRequest = 80,
-                        Aspect = Aspect.AspectFit
-                    };
-                    stackImages.Children.Add(img);
+                        var empPDFVal = oAPIStatus.Message;
+                        byte[] imageBytes = System.Convert.FromBase64String(empPDFVal);
+                        Image img = new Image
+                        {
+                            Source = ImageSource.FromStream(() => new MemoryStream(imageBytes)),
+                            HeightRequest = 80,
+                            WidthRequest = 80,
+                            Aspect = Aspect.AspectFit
+                        };
+                        stackImages.Children.Add(img);
+                    }
+                    catch (FormatException ex)
+                    {
+                        var msg = ex.Message;
+                    }
                 }
             }
 

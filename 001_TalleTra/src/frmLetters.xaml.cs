@@ -96,9 +96,7 @@ namespace TalleTra
                 r_Letters.Label1 = txtLabel1.Text;
                 r_Letters.Label2 = txtLabel2.Text;
 
-                // The page is popped whether the push succeeded, failed, returned null or threw,
-                // so a failed request still closes the form with no message when the status is
-                // null or an exception occurs.
+                // The page is closed only when the request is saved; otherwise it stays filled in.
                 APIStaus aPIStaus = await pushService.pushLetters(r_Letters);
                 if (aPIStaus != null)
                 {
@@ -107,6 +105,7 @@ namespace TalleTra
                     if (aPIStaus.Message == "Success")
                     {
                         await DisplayAlert(Common.gApplicationName, "Thank you for contacting HR. we will get back to you within 48hours.", "OK");
+                        await Navigation.PopAsync();
 
                     }
                     else
@@ -115,13 +114,17 @@ namespace TalleTra
                     }
 
                 }
+                else
+                {
+                    await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
+                }
 
             }
             catch (Exception ex)
             {
                 var s = ex.Message;
+                await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
             }
-            await Navigation.PopAsync();
         }
 
         //for reset the form 

@@ -30,7 +30,7 @@ namespace TalleTra
 				labelName.Text = Common.gEmployeeName;
 				// Appends to the label's existing text, so any prefix set in markup stays in front
 				// of the employee code.
-				labelEmpCode.Text += Common.gEmpID;
+				labelEmpCode.Text += Common.gEmpCode;
 				withLoginMenu();
 			}
 			catch (Exception ex)
@@ -89,8 +89,8 @@ namespace TalleTra
                     return;
                 string selectedValue = (((ListView)sender).SelectedItem as MenuItem).ItemName;
                 // Assumes the app's MainPage is a MasterDetailPage whose Detail is a
-                // NavigationPage; any other shape throws an InvalidCastException, which the empty
-                // catch swallows, so the tap silently does nothing.
+                // NavigationPage; any other shape throws an InvalidCastException, which the catch
+                // below reports.
                 NavigationPage NavPage = (NavigationPage)((MasterDetailPage)Application.Current.MainPage).Detail;
                 MasterDetailPage objMaster = (MasterDetailPage)Application.Current.MainPage;
 
@@ -170,7 +170,8 @@ namespace TalleTra
             }
             catch (Exception ex)
             {
-
+                ((ListView)sender).SelectedItem = null;
+                await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
 

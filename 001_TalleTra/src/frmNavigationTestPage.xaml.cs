@@ -135,23 +135,29 @@ namespace TalleTra
         }
 
         /// <summary>
-        /// Same as the policies badge, but for announcements. This one has no try block, so a
-        /// failed fetch propagates out of an async void method.
+        /// Same as the policies badge, but for announcements.
         /// </summary>
         public async void FillDataAnnouncements()
         {
-            colAnnouncements = await oPullService.GetAllAnnouncements();
+            try
+            {
+                colAnnouncements = await oPullService.GetAllAnnouncements();
 
-            int AnnCountResult = colAnnouncements.Where(i => i.UserMobileStatus == "New").Count();
-            if (AnnCountResult > 0)
-            {
-                stackCountAnnounce.IsVisible = true;
+                int AnnCountResult = colAnnouncements.Where(i => i.UserMobileStatus == "New").Count();
+                if (AnnCountResult > 0)
+                {
+                    stackCountAnnounce.IsVisible = true;
+                }
+                else
+                {
+                    stackCountAnnounce.IsVisible = false;
+                }
+                lblCountAnnounce.Text = AnnCountResult.ToString();
             }
-            else
+            catch (Exception ex)
             {
-                stackCountAnnounce.IsVisible = false;
+                String tmp = ex.Message;
             }
-            lblCountAnnounce.Text = AnnCountResult.ToString();
         }
 
 

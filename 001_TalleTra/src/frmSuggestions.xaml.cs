@@ -54,7 +54,6 @@ namespace TalleTra
                     // Convert.ToInt32 throws on a non-numeric user id, which lands in the catch
                     // below.
                     r_HRSuggetions.CreatedBy =Convert.ToInt32(Common.gUserId);
-                    // A null result shows no message at all.
                     var objres = await oPushService.pushSuggestionss(r_HRSuggetions);
                     if (objres != null)
                     {
@@ -62,6 +61,7 @@ namespace TalleTra
                         if (objres.Message == "Success")
                         {
                             await DisplayAlert(Common.gApplicationName, "Thank you for contacting HR. we will get back to you within 48hours.", "OK");
+                            await Navigation.PopAsync();
 
                         }
                         else
@@ -74,6 +74,10 @@ namespace TalleTra
 
 
                     }
+                    else
+                    {
+                        await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
+                    }
 
 
 
@@ -82,9 +86,8 @@ namespace TalleTra
 
                 catch (Exception ex)
                 {
-                    // The exception is swallowed without telling the user; control falls through
-                    // to closing the page.
                     string m = ex.Message;
+                    await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
                 }
 
 
@@ -93,11 +96,6 @@ namespace TalleTra
 
 
             }
-
-            // Reached after a handled submit, including a failed or null response or a caught
-            // exception, so the page closes whatever the outcome; only the two empty-field checks
-            // return early and keep the page open.
-            await Navigation.PopAsync();
         }
 
         void Button_Clicked_1(object sender, EventArgs e)

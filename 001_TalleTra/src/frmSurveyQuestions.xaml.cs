@@ -102,12 +102,12 @@ namespace TalleTra
 						LoadingData.IsRunning = false;
 						LoadingData.IsVisible = false;
 					}
-					if (sPageName == "Cancel")
+					if (sPageName == "Cancel" || sPageName == "Completed")
 					{
 						int Count = 0;
 						foreach (var value in colSurveyDetails)
 						{
-							if (value.SurveyInventoriesStatus == Common.StatusReject)
+							if (value.SurveyInventoriesStatus == (sPageName == "Cancel" ? Common.StatusReject : Common.StatusCompleted))
 							{
 								Count += 1;
 								labelNoRecords.IsVisible = false;

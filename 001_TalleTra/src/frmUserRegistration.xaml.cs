@@ -22,12 +22,12 @@ namespace TalleTra
 
         async void Submit_Clicked(object sender, EventArgs e)
         {
-            if (entryFirstName.Text == null)
+            if (string.IsNullOrEmpty(entryFirstName.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter FirstName.", "OK");
                 return;
             }
-            if (entryLastName.Text == null)
+            if (string.IsNullOrEmpty(entryLastName.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter LastName.", "OK");
                 return;
@@ -37,27 +37,27 @@ namespace TalleTra
                 await DisplayAlert(Common.gApplicationName, "Please enter Company.", "OK");
                 return;
             }
-            if (entryCountryCode.Text == null)
+            if (string.IsNullOrEmpty(entryCountryCode.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter Country code.", "OK");
                 return;
             }
-            if (entryStateCode.Text == null)
+            if (string.IsNullOrEmpty(entryStateCode.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter State Code.", "OK");
                 return;
             }
-            if (entryPhoneNumber.Text == null)
+            if (string.IsNullOrEmpty(entryPhoneNumber.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter MobileNumber.", "OK");
                 return;
             }
-            if (entryEmailAddress.Text == null)
+            if (string.IsNullOrEmpty(entryEmailAddress.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter Email Address.", "OK");
                 return;
             }
-            if (entryCapthca.Text == null)
+            if (string.IsNullOrEmpty(entryCapthca.Text))
             {
                 await DisplayAlert(Common.gApplicationName, "Please enter Captcha Address.", "OK");
                 return;

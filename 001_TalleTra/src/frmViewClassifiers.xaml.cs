@@ -33,14 +33,12 @@ namespace TalleTra
         public async void ApiCalling()
         {
             colClassifiers = await oPullService.GetClassifiersByUserId();
-            // The published tab's search filters this array. The initial published list, though,
-            // is taken from colClassifiers, so the two sources differ until the search text
-            // changes.
+            // The published tab and its search both read this array.
             colPusblishedClassifiers = await oPullService.GetClassifiersByStatus();
             colAllGroups = await oPullService.GetAllGroups();
-            // When the user's ads come back null, nothing below runs and the loading indicator
-            // keeps spinning.
-            if (colClassifiers != null)
+            // When any of the three comes back null, the loading indicator stops and the user is
+            // told.
+            if (colClassifiers != null && colPusblishedClassifiers != null && colAllGroups != null)
             {
                 if (colClassifiers.Count() > 0)
                 {
@@ -54,7 +52,7 @@ namespace TalleTra
                     colClassifiers = colClassifiers.OrderByDescending(q => q.Date).ToArray();
 
                     colPusblishedClassifiers = colPusblishedClassifiers.OrderByDescending(q => q.Date).ToArray();
-                    listViewPublishedClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "Published");
+                    listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers.Where(cl => cl.Status == "Published");
                     listViewNewClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "New" && cl.CreatedBy == Common.gUserId);
                     listViewApprovedClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "Rejected" && cl.CreatedBy == Common.gUserId);
 
@@ -82,14 +80,14 @@ namespace TalleTra
                     }
 
 
-                    // These checks only make empty-list labels visible and never hide them. A
-                    // label shown on one load stays visible after a later load returns items,
-                    // except labelNewNoItems, which is reset above.
-                    if (colClassifiers.Where(cl => cl.Status == "New").Count() == 0)
+                    // These checks show the empty-list labels of the tabs left empty; the labels
+                    // are all hidden first, so a label shown on an earlier load goes away.
+                    labelApprovedNoItems.IsVisible = labelPublishedNoItems.IsVisible = false;
+                    if (colClassifiers.Where(cl => cl.Status == "New" && cl.CreatedBy == Common.gUserId).Count() == 0)
                     {
                         labelNewNoItems.IsVisible = true;
                     }
-                    if (colClassifiers.Where(cl => cl.Status == "Published" || cl.Status == "Rejected").Count() == 0)
+                    if (colClassifiers.Where(cl => cl.Status == "Rejected" && cl.CreatedBy == Common.gUserId).Count() == 0)
                     {
                         labelApprovedNoItems.IsVisible = true;
                     }
@@ -107,7 +105,12 @@ namespace TalleTra
                     ActivityLoadingNew.IsVisible = false;
                 }
             }
-            
+            else
+            {
+                ActivityLoadingNew.IsRunning = false;
+                ActivityLoadingNew.IsVisible = false;
+                await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
+            }
         }
 
         private void listViewNewClassifiers_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -157,17 +160,17 @@ namespace TalleTra
         {
             listViewNewClassifiers.BeginRefresh();
 
-            // Empty or whitespace search text restores the full tab. Unlike the initial binding,
-            // this ignores CreatedBy.
+            // Empty or whitespace search text restores the full tab, the user's own ads as in the
+            // initial binding. Before a load has filled the array the list is left empty.
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
             {
-                listViewNewClassifiers.ItemsSource = colClassifiers.Where(i => i.Status == "New");
+                listViewNewClassifiers.ItemsSource = colClassifiers?.Where(i => i.Status == "New" && i.CreatedBy == Common.gUserId);
             }
             else
             {
                 // The search is a case-insensitive substring match on the group-name Title. An ad
                 // with a null Title throws here.
-                listViewNewClassifiers.ItemsSource = colClassifiers.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "New");
+                listViewNewClassifiers.ItemsSource = colClassifiers?.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "New" && i.CreatedBy == Common.gUserId);
             }
 
             listViewNewClassifiers.EndRefresh();
@@ -179,11 +182,11 @@ namespace TalleTra
 
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
             {
-                listViewApprovedClassifiers.ItemsSource = colClassifiers.Where(i => i.Status == "Rejected");
+                listViewApprovedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
             }
             else
             {
-                listViewApprovedClassifiers.ItemsSource = colClassifiers.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Rejected");
+                listViewApprovedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
             }
 
             listViewApprovedClassifiers.EndRefresh();
@@ -195,11 +198,11 @@ namespace TalleTra
 
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
             {
-                listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers.Where(i => i.Status == "Published");
+                listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers?.Where(i => i.Status == "Published");
             }
             else
             {
-                listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Published");
+                listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers?.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Published");
             }
 
             listViewPublishedClassifiers.EndRefresh();

@@ -12,7 +12,7 @@ namespace TalleTra
     {
         /// <summary>
         /// Only stores the name and path, then starts an unawaited async load; the spinner stays
-        /// until a non-null response arrives.
+        /// until the response arrives.
         /// </summary>
         public frmViewImage(string FileName, string FilePath)
         {
@@ -71,7 +71,7 @@ namespace TalleTra
 
                 this.oAPIStatus = await oPushService.GetPDFInbase64Formate(psModel);
 
-                // A null response changes nothing on screen, so the spinner keeps running.
+                // A null response, like a failed one, stops the spinner and shows "Image not found".
                 if (oAPIStatus != null)
                 {
                     if (!string.IsNullOrWhiteSpace(oAPIStatus.Message))
@@ -86,11 +86,18 @@ namespace TalleTra
                         labelNoItems.IsVisible = true;
                     }
                 }
+                else
+                {
+                    activityIndicator.IsVisible = false;
+                    labelNoItems.IsVisible = true;
+                }
 
             }
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                activityIndicator.IsVisible = false;
+                labelNoItems.IsVisible = true;
             }
         }
     }

@@ -44,8 +44,7 @@ namespace TalleTra
 
                 this.oAPIStatus = await oPushService.GetPDFInbase64Formate(psModel);
 
-                // A null response or empty message leaves the busy indicator running, because it
-                // is cleared only on success.
+                // A null response or empty message clears the busy indicator and says so.
                 if (this.oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
                 {
                     var imageBytes = Convert.FromBase64String(oAPIStatus.Message);
@@ -56,11 +55,18 @@ namespace TalleTra
                     pdfViewer.Uri = imgsource;
                     SetBusyIndicator(false);
                 }
+                else
+                {
+                    SetBusyIndicator(false);
+                    await DisplayAlert(TalleTra.General.Common.gApplicationName, "File not found", "OK");
+                }
 
             }
             catch (Exception ex)
             {
                 var msg = ex.Message;
+                SetBusyIndicator(false);
+                await DisplayAlert(TalleTra.General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
     }

@@ -38,9 +38,8 @@ namespace TalleTra.Droid
             }
         }
         /// <summary>
-        /// Runs synchronously because nothing is awaited. Exceptions are swallowed, so the caller
-        /// gets filePath whatever happens. That field keeps its last value, which is null before
-        /// the first successful combine.
+        /// Runs synchronously because nothing is awaited. A failed write is thrown on to the
+        /// caller, so a path is only returned for a file that was written.
         /// </summary>
         public async System.Threading.Tasks.Task<string> SavePDF(string filename, byte[] file)
         {
@@ -52,21 +51,23 @@ namespace TalleTra.Droid
                 filePath = System.IO.Path.Combine(documentsPath, filename);
                 // Overwrites any existing file of the same name.
                 File.WriteAllBytes(filePath, file);
-                var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                if (File.Exists(filePath) == true)
+                using (var stream = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
-                    return filePath;
-                }
-                else
-                {
-                    return filePath;
+                    if (File.Exists(filePath) == true)
+                    {
+                        return filePath;
+                    }
+                    else
+                    {
+                        return filePath;
+                    }
                 }
             }
             catch (Exception e)
             {
               var MyException = e.Message;
+              throw;
             }
-            return filePath;
         }
         /// <summary>
         /// Throws if the file is missing; nothing is caught here.
@@ -103,7 +104,10 @@ namespace TalleTra.Droid
         public byte[] ReadAudioFile(string filePath)
         {
             long length = new System.IO.FileInfo(filePath).Length;
-            return new System.IO.BinaryReader(new FileStream(filePath, FileMode.Open, FileAccess.Read)).ReadBytes((int)length);
+            using (var reader = new System.IO.BinaryReader(new FileStream(filePath, FileMode.Open, FileAccess.Read)))
+            {
+                return reader.ReadBytes((int)length);
+            }
         }
     }
 }

@@ -19,6 +19,8 @@ namespace Plugin.Media
 
         public bool IsTakePhotoSupported => true;
 
+        public bool IsPickPhotoSupported => true;
+
         public Task<bool> Initialize() => Task.FromResult(true);
 
         public Task<MediaFile> TakePhotoAsync(StoreCameraMediaOptions options) => Task.FromResult(Photo());

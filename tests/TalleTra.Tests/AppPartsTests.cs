@@ -53,8 +53,11 @@ namespace TalleTra.Tests
             byte[] colPdf = { 37, 80, 68, 70, 0, 1, 2 };
             string sPath = oStore.SavePDF("store-test.pdf", colPdf).Result;
             Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), Path.GetDirectoryName(sPath));
+            new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
             Assert.Equal(colPdf, oStore.LoadPDF("store-test.pdf"));
             Assert.Equal(colPdf, oStore.ReadAudioFile(sPath));
+            new FileStream(sPath, FileMode.Open, FileAccess.Read, FileShare.None).Dispose();
+            Assert.Throws<DirectoryNotFoundException>(() => oStore.SavePDF("no-such-folder/x.pdf", colPdf).GetAwaiter().GetResult());
             oStore.SaveText("note.txt", "hello");
             Assert.Equal("hello", File.ReadAllText(Path.Combine(sStorage, "note.txt")));
             Assert.Equal("hello", oStore.LoadText("note.txt"));
@@ -81,9 +84,16 @@ namespace TalleTra.Tests
             Phone.App.MainPage = new frmHistoryPage();
             Assert.Contains("Month", Do("show"));
             Assert.Contains("Year", Do("pick pickerType 2"));
+            CarouselView oBanners = Field<CarouselView>("CarouselZoos");
             Phone.App.MainPage = new frmUserProfile();
             Assert.Contains("asha@example.com", Do("show"));
             Assert.Contains("+91-98450-11111", Screen);
+            System.Threading.Thread.Sleep(2100);
+            Do("show");
+            int iPosition = oBanners.Position;
+            System.Threading.Thread.Sleep(2100);
+            Do("show");
+            Assert.Equal(iPosition, oBanners.Position);
         }
 
         [Fact]

@@ -59,6 +59,14 @@ namespace TalleTra.Tests
             return colLines[colLines.IndexOf(sLabel) + 1];
         }
 
+        /// <summary>
+        /// Points the app at an address the backend doesn't serve, so every call fails as on a
+        /// broken network, until ServerRecovers.
+        /// </summary>
+        protected void ServerFails() => TalleTra.General.Common.gApplicationURL = Backend.Urls.First() + "/failing/";
+
+        protected void ServerRecovers() => TalleTra.General.Common.gApplicationURL = Backend.Urls.First() + "/";
+
         protected Invitation Invitation(int iId) => State.Invitations.Single(i => i.SurveyInvetoryID == iId);
 
         protected T Field<T>(string sName) => (T)(object)Phone.Named(sName);

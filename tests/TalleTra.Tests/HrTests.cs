@@ -22,6 +22,8 @@ namespace TalleTra.Tests
             Assert.Equal(7, Field<CarouselView>("CarouselImages").ItemsSource.Cast<object>().Count());
             Assert.Equal(new[] { "1", "1", "2" }, new[] { "lblCountPolicies", "lblCountAnnounce", "lblCountJob" }.Select(n => Field<BadgeView>(n).Text));
             Assert.Contains("== frmFirstNavigation", Do("tap Back"));
+            ServerFails();
+            Assert.DoesNotContain("APP ERROR", Do("tap HR"));
         }
 
         [Fact]
@@ -42,6 +44,9 @@ namespace TalleTra.Tests
             Assert.Contains("(picture)", Screen);
             Do("back", "back");
             Assert.Equal("0", Field<BadgeView>("lblCountPolicies").Text);
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("tap Policies"));
+            Assert.DoesNotContain("(loading)", Screen);
         }
 
         [Fact]
@@ -55,7 +60,12 @@ namespace TalleTra.Tests
             Do("type txtDescription For a visa", "type txtBank City Bank", "tap RESET");
             Assert.Equal(-1, Field<Picker>("pickerGroup").SelectedIndex);
             Assert.Equal("", Field<Editor>("txtDescription").Text);
-            Do("pick pickerGroup 1", "type txtDescription For a visa", "tap SUBMIT");
+            Do("pick pickerGroup 1", "type txtDescription For a visa");
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("tap SUBMIT"));
+            Assert.Equal("For a visa", Field<Editor>("txtDescription").Text);
+            ServerRecovers();
+            Do("tap SUBMIT");
             Assert.Contains("Thank you for contacting HR.", Screen);
             Assert.Contains("== frmNavigationTestPage", Screen);
             var oLetter = State.Letters.Single();
@@ -78,6 +88,9 @@ namespace TalleTra.Tests
             Do("back", "back", "type search leave", "row 0");
             Assert.Contains("(pdfimg.png)", Screen);
             Assert.Contains("== frmViewPDF \"leave-policy.pdf\"", Do("tap stackImages"));
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("back", "back", "back", "tap Announcements"));
+            Assert.DoesNotContain("(loading)", Screen);
         }
 
         [Fact]
@@ -101,6 +114,10 @@ namespace TalleTra.Tests
             Do("back", "tap New");
             Assert.Contains("row 0: ID : CLS-2 Status : New Title : Furniture", Screen);
             Assert.DoesNotContain("row 1:", Screen);
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("back", "tap Classifieds"));
+            Assert.DoesNotContain("(loading)", Screen);
+            Assert.DoesNotContain("APP ERROR", Do("type search sofa"));
         }
 
         [Fact]
@@ -113,16 +130,26 @@ namespace TalleTra.Tests
             Do("type entryTitle Stroller", "type entryDescription Foldable", "type entryItemName Pram");
             Assert.Contains("Please enter Quantity.", Do("tap SUBMIT"));
             Assert.Contains("Please enter Quantity.", Do("type entryPrice 1500.50"));
+            Do("type entryQuantity 2.5");
+            Assert.Contains("Please enter Quantity.", Do("tap SUBMIT"));
             Do("type entryQuantity 2");
+            Assert.DoesNotContain("APP ERROR", Do("type entryPrice -"));
+            Do("type entryPrice 1500.50");
             Assert.Equal("3001.00", After("Total Price :"));
             Do("pick pickerGroup 1", "tap gridCamera", "tap gridGallery", "tap gridCamera");
             Assert.Contains("Only 3 Images allowed", Do("tap gridGallery"));
-            Do("answer NO", "tap SUBMIT");
+            Do("answer NO");
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("tap SUBMIT"));
+            Assert.Contains("frmClassifiers \"New Classifieds\" ==", Screen);
+            ServerRecovers();
+            Do("tap SUBMIT");
             Assert.Contains("Thank you for contacting HR.", Screen);
             var oAd = State.Classifieds.Last();
             Assert.Equal(("Stroller", "New", 1, 3001.00m, "Furniture"), (oAd.Title, oAd.Status, oAd.CreatedBy, oAd.Total, oAd.Name));
             Assert.All(new[] { oAd.Image1, oAd.Image2, oAd.Image3 }, sName => Assert.Equal(State.FileContents["EAMDOCS/Classifieds/laptop.png"], State.FileContents["EAMDOCS/Classifieds/" + sName]));
-            Assert.Equal(2, State.SubClassifieds.Single(s => s.ClassifiedsId == oAd.ClassifiedsId).Qty);
+            var oSub = State.SubClassifieds.Single(s => s.ClassifiedsId == oAd.ClassifiedsId);
+            Assert.Equal((2, "Pram"), (oSub.Qty, oSub.ItemName));
             Do("tap New");
             Assert.Contains("row 0: ID : " + oAd.Code + " Status : New Title : Furniture", Screen);
         }
@@ -140,6 +167,9 @@ namespace TalleTra.Tests
             Assert.Equal("3 years in UX", Field<Label>("labelGroup").Text);
             Assert.Contains("== frmViewImage \"ux-designer.png\"", Do("tap stackImages"));
             Assert.Contains("(picture)", Screen);
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("back", "back", "back", "tap Job Careers"));
+            Assert.DoesNotContain("(loading)", Screen);
         }
 
         [Fact]
@@ -151,7 +181,12 @@ namespace TalleTra.Tests
             Assert.Contains("Description can't be empty", Do("type txtTitile Canteen", "tap SUBMIT"));
             Do("type txtDescription Fruit", "tap RESET");
             Assert.Equal(("", ""), (Field<Entry>("txtTitile").Text, Field<Editor>("txtDescription").Text));
-            Do("type txtTitile Canteen", "type txtDescription More fruit", "tap SUBMIT");
+            Do("type txtTitile Canteen", "type txtDescription More fruit");
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("tap SUBMIT"));
+            Assert.Equal(("Canteen", "More fruit"), (Field<Entry>("txtTitile").Text, Field<Editor>("txtDescription").Text));
+            ServerRecovers();
+            Do("tap SUBMIT");
             Assert.Contains("Thank you for contacting HR.", Screen);
             var oSuggestion = State.Suggestions.Single();
             Assert.Equal(("Canteen", "More fruit", "Asha Rao", 1), (oSuggestion.STitle, oSuggestion.SDetails, oSuggestion.SuggestionsgivenBy, oSuggestion.CreatedBy));

@@ -65,6 +65,9 @@ namespace TalleTra.Tests
             StartPhone();
             SignIn("ravi", "ravi123");
             Assert.Contains("No Records Found", Do("tap HAPPINESS", "tap Expired"));
+            ((NavigationPage)((MasterDetailPage)Phone.App.MainPage).Detail).PushAsync(new frmSurveyQuestions("Completed"));
+            Assert.Contains("row 0: Survey Name : Canteen Feedback", Do("show"));
+            Assert.DoesNotContain("row 1:", Screen);
         }
 
         [Fact]
@@ -90,8 +93,12 @@ namespace TalleTra.Tests
             Do("tap gridSurvey", "row 0", "answer Accept", "tap HAPPY", "tap Next", "tap Flexible hours", "tap Prev");
             Assert.Contains("1. How do you feel at work this week?", Screen);
             Do("tap Next", "tap Next", "tap 7", "tap Next",
-                "type EditorAnswer More quiet rooms", "tap Submit");
-            Assert.Contains("Thank you for completing the survey", Screen);
+                "type EditorAnswer More quiet rooms");
+            ServerFails();
+            Assert.Contains("Something went wrong,try again", Do("tap Submit"));
+            Assert.Contains("frmAcceptedQuestions \"Workplace Happiness\" ==", Screen);
+            ServerRecovers();
+            Assert.Contains("Thank you for completing the survey", Do("tap Submit"));
             Invitation oInvitation = Invitation(101);
             Assert.Equal("Completed", oInvitation.SurveyInventoriesStatus);
             Assert.Equal(new[] { "Q1 A", "Q2 B", "Q3 7", "Q4 More quiet rooms" }, oInvitation.Answers.Select(a => a.QuestionCode + " " + a.AnswerOption));
@@ -182,10 +189,11 @@ namespace TalleTra.Tests
         [Fact]
         public void HistoryDashboard_CountsSurveysNotYetEnded()
         {
+            State.Surveys.Single(s => s.ServeyID == 2).EndDate = DateTime.Now.AddDays(-1);
             Dashboard();
             Do("tap gridDashBoard");
             Assert.Contains("== frmDashBoardforHistory", Screen);
-            Assert.Equal(new[] { "1", "2", "4", "2", "1" }, new[] { "SurveyCount", "AcceptedCount", "CompletedCount", "RejectedCount", "ExpiredCount" }.Select(n => Field<Label>(n).Text));
+            Assert.Equal(new[] { "1", "1", "4", "2", "1" }, new[] { "SurveyCount", "AcceptedCount", "CompletedCount", "RejectedCount", "ExpiredCount" }.Select(n => Field<Label>(n).Text));
         }
     }
 }
