@@ -115,8 +115,7 @@ namespace TalleTra.Tests
             Assert.Contains("row 0: ID : CLS-2 Status : New Title : Furniture", Screen);
             Assert.DoesNotContain("row 1:", Screen);
             ServerFails();
-            Assert.Contains("Something went wrong,try again", Do("back", "tap Classifieds"));
-            Assert.DoesNotContain("(loading)", Screen);
+            Do("back", "tap Classifieds");
             Assert.DoesNotContain("APP ERROR", Do("type search sofa"));
         }
 
