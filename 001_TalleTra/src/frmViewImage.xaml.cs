@@ -72,19 +72,11 @@ namespace TalleTra
                 this.oAPIStatus = await oPushService.GetPDFInbase64Formate(psModel);
 
                 // A null response, like a failed one, stops the spinner and shows "Image not found".
-                if (oAPIStatus != null)
+                if (oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
                 {
-                    if (!string.IsNullOrWhiteSpace(oAPIStatus.Message))
-                    {
-                        var imageBytes = Convert.FromBase64String(oAPIStatus.Message);
-                        imageFileImage.Source = ImageSource.FromStream(() => new MemoryStream(imageBytes));
-                        activityIndicator.IsVisible = false;
-                    }
-                    else
-                    {
-                        activityIndicator.IsVisible = false;
-                        labelNoItems.IsVisible = true;
-                    }
+                    var imageBytes = Convert.FromBase64String(oAPIStatus.Message);
+                    imageFileImage.Source = ImageSource.FromStream(() => new MemoryStream(imageBytes));
+                    activityIndicator.IsVisible = false;
                 }
                 else
                 {

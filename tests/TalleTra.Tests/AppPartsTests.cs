@@ -113,7 +113,7 @@ namespace TalleTra.Tests
         [Fact]
         public void SignIn_WhenTheServerIsDown_SaysSomethingWentWrong()
         {
-            Common.gApplicationURL = "http://127.0.0.1:1/";
+            ServerFails();
             SignIn();
             Assert.Contains("Something went wrong,try again", Screen);
             Assert.Contains("== frmFirstPage", Screen);
