@@ -1,4 +1,4 @@
-// Stand-in for the phone's OS, part 2: starts App, shows alerts and sheets as text and answers
+// Stand-in for the phone's OS: starts App, shows alerts and sheets as text and answers
 // them, and is the screen and the finger: it prints the current page and acts on commands.
 using System;
 using System.Collections.Generic;

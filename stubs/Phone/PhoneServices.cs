@@ -1,4 +1,4 @@
-// Stand-in for the phone's OS, part 1: the platform services Xamarin.Forms asks the host for,
+// Stand-in for the phone's OS: the platform services Xamarin.Forms asks the host for,
 // and the main thread as a work queue.
 using System;
 using System.Collections.Concurrent;
