@@ -16,8 +16,8 @@ namespace TalleTra
         /// <summary>
         /// Controls built by InitializeComponent; each is assigned once there.
         /// </summary>
-        private RelativeLayout Layout3days, Layout7days, Layout14days, Layout30days;
-        private Image threeday, img2, img3, Img4;
+        private RelativeLayout LayoutSevendays, LayoutFifteendays, LayoutThirtydays, LayoutSixtydays;
+        private Image ImageSevendays, ImageFifteendays, ImageThirtydays, ImageSixtydays;
         private Label LabelSevendayscount, LabelFifteendayscount, LabelThirtydayscount, LabelSixtydayscount;
         private Label LabelNoorders;
         private ListView listviewAcceptedQuestions;
@@ -29,7 +29,7 @@ namespace TalleTra
         /// </summary>
         SurveyDetails[] colSurveyDetails;
         PullService oPullService;
-        ObservableCollection<SurveyDetails> ObsebProducts { get; set; }
+        ObservableCollection<SurveyDetails> ObsebSurveyDetails { get; set; }
         /// <summary>
         /// Only "Completed" and "Rejected" set a status; any other name leaves sStatus empty, so
         /// the counts and lists only include surveys whose status equals that empty string.
@@ -94,8 +94,8 @@ namespace TalleTra
 
             // The handlers are registered even when nothing was fetched. With a null array every
             // count is "0", so the branches that would filter colSurveyDetails are never reached.
-            var threedaytap = new TapGestureRecognizer();
-            threedaytap.Tapped += (s, e) =>
+            var sevendaytap = new TapGestureRecognizer();
+            sevendaytap.Tapped += (s, e) =>
             {
                 // The decision goes by the label text set during loading. The list filter below is
                 // evaluated again against DateTime.Today, so its contents can differ from the
@@ -104,10 +104,10 @@ namespace TalleTra
                 {
                     // Every period handler marks its own circle as active and resets the other
                     // three, so exactly one period appears selected at a time.
-                    threeday.Source = "activecirclewhiteborder2.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "activecirclewhiteborder2.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     listviewAcceptedQuestions.IsVisible = false;
                     LabelNoorders.IsVisible = true;
                 }
@@ -116,90 +116,90 @@ namespace TalleTra
                     // This ItemsSource uses the same condition as the count above, so the list
                     // matches the displayed number.
                     listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-7));
-                    threeday.Source = "activecirclewhiteborder2.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "activecirclewhiteborder2.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     LabelNoorders.IsVisible = false;
                     listviewAcceptedQuestions.IsVisible = true;
                 }
             };
-            Layout3days.GestureRecognizers.Add(threedaytap);
+            LayoutSevendays.GestureRecognizers.Add(sevendaytap);
 
-            var sevendaytap = new TapGestureRecognizer();
-            sevendaytap.Tapped += (s, e) =>
+            var fifteendaytap = new TapGestureRecognizer();
+            fifteendaytap.Tapped += (s, e) =>
             {
                 if (LabelFifteendayscount.Text == "0")
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "activecirclewhiteborder2.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "activecirclewhiteborder2.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     listviewAcceptedQuestions.IsVisible = false;
                     LabelNoorders.IsVisible = true;
                 }
                 else
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "activecirclewhiteborder2.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "activecirclewhiteborder2.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-7) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-15));
                     LabelNoorders.IsVisible = false;
                     listviewAcceptedQuestions.IsVisible = true;
                 }
             };
-            Layout7days.GestureRecognizers.Add(sevendaytap);
+            LayoutFifteendays.GestureRecognizers.Add(fifteendaytap);
 
-            var fifteendaytap = new TapGestureRecognizer();
-            fifteendaytap.Tapped += (s, e) =>
+            var thirtydaytap = new TapGestureRecognizer();
+            thirtydaytap.Tapped += (s, e) =>
             {
                 if (LabelThirtydayscount.Text == "0")
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "activecirclewhiteborder2.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "activecirclewhiteborder2.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     listviewAcceptedQuestions.IsVisible = false;
                     LabelNoorders.IsVisible = true;
                 }
                 else
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "activecirclewhiteborder2.png";
-                    Img4.Source = "circlewhiteborder.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "activecirclewhiteborder2.png";
+                    ImageSixtydays.Source = "circlewhiteborder.png";
                     listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-15) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-30));
                     LabelNoorders.IsVisible = false;
                     listviewAcceptedQuestions.IsVisible = true;
                 }
             };
-            Layout14days.GestureRecognizers.Add(fifteendaytap);
+            LayoutThirtydays.GestureRecognizers.Add(thirtydaytap);
 
-            var thirtydaytap = new TapGestureRecognizer();
-            thirtydaytap.Tapped += (s, e) =>
+            var sixtydaytap = new TapGestureRecognizer();
+            sixtydaytap.Tapped += (s, e) =>
             {
                 if (LabelSixtydayscount.Text == "0")
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "activecirclewhiteborder2.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "activecirclewhiteborder2.png";
                     listviewAcceptedQuestions.IsVisible = false;
                     LabelNoorders.IsVisible = true;
                 }
                 else
                 {
-                    threeday.Source = "circlewhiteborder.png";
-                    img2.Source = "circlewhiteborder.png";
-                    img3.Source = "circlewhiteborder.png";
-                    Img4.Source = "activecirclewhiteborder2.png";
+                    ImageSevendays.Source = "circlewhiteborder.png";
+                    ImageFifteendays.Source = "circlewhiteborder.png";
+                    ImageThirtydays.Source = "circlewhiteborder.png";
+                    ImageSixtydays.Source = "activecirclewhiteborder2.png";
                     listviewAcceptedQuestions.ItemsSource = colSurveyDetails.Where(q => q.SurveyInventoriesStatus == sStatus && q.SurveyUpdatedDate < DateTime.Today.AddDays(-30) && q.SurveyUpdatedDate >= DateTime.Today.AddDays(-60));
                     LabelNoorders.IsVisible = false;
                     listviewAcceptedQuestions.IsVisible = true;
                 }
             };
-            Layout30days.GestureRecognizers.Add(thirtydaytap);
+            LayoutSixtydays.GestureRecognizers.Add(sixtydaytap);
         }
 
         private void listviewAcceptedQuestions_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -264,16 +264,16 @@ namespace TalleTra
             }, 1, 2);
 
             // 7 days
-            Layout3days = new RelativeLayout {
+            LayoutSevendays = new RelativeLayout {
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Center
             };
-            threeday = new Image {
+            ImageSevendays = new Image {
                 Source = "circlewhiteborder.png",
                 HorizontalOptions = LayoutOptions.Center,
                 Aspect = Aspect.AspectFit
             };
-            Layout3days.Children.Add(threeday,
+            LayoutSevendays.Children.Add(ImageSevendays,
                 yConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.0001),
                 widthConstraint: Constraint.RelativeToParent(parent => parent.Width * 0.9 + 10),
                 heightConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.8 + 10));
@@ -285,24 +285,24 @@ namespace TalleTra
                 TextColor = Color.White
             };
             LabelSevendayscount.SetBinding(Label.TextProperty, "Event.Name");
-            Layout3days.Children.Add(LabelSevendayscount,
-                Constraint.RelativeToView(threeday, (parent, view) => view.X * 0.5 - 9),
-                Constraint.RelativeToView(threeday, (parent, view) => view.Y * 0.6 + 25),
+            LayoutSevendays.Children.Add(LabelSevendayscount,
+                Constraint.RelativeToView(ImageSevendays, (parent, view) => view.X * 0.5 - 9),
+                Constraint.RelativeToView(ImageSevendays, (parent, view) => view.Y * 0.6 + 25),
                 Constraint.RelativeToParent(parent => parent.Width * 0.9),
                 Constraint.RelativeToParent(parent => parent.Height * 0.9));
-            countsGrid.Children.Add(Layout3days, 0, 1);
+            countsGrid.Children.Add(LayoutSevendays, 0, 1);
 
             // 15 days
-            Layout7days = new RelativeLayout {
+            LayoutFifteendays = new RelativeLayout {
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Center
             };
-            img2 = new Image {
+            ImageFifteendays = new Image {
                 Source = "circlewhiteborder.png",
                 HorizontalOptions = LayoutOptions.Center,
                 Aspect = Aspect.AspectFit
             };
-            Layout7days.Children.Add(img2,
+            LayoutFifteendays.Children.Add(ImageFifteendays,
                 yConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.0001),
                 widthConstraint: Constraint.RelativeToParent(parent => parent.Width * 0.9 + 10),
                 heightConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.8 + 10));
@@ -314,24 +314,24 @@ namespace TalleTra
                 TextColor = Color.White
             };
             LabelFifteendayscount.SetBinding(Label.TextProperty, "Event.Name");
-            Layout7days.Children.Add(LabelFifteendayscount,
-                Constraint.RelativeToView(img2, (parent, view) => view.X * 0.5 - 10),
-                Constraint.RelativeToView(img2, (parent, view) => view.Y * 0.6 + 25),
+            LayoutFifteendays.Children.Add(LabelFifteendayscount,
+                Constraint.RelativeToView(ImageFifteendays, (parent, view) => view.X * 0.5 - 10),
+                Constraint.RelativeToView(ImageFifteendays, (parent, view) => view.Y * 0.6 + 25),
                 Constraint.RelativeToParent(parent => parent.Width * 0.9),
                 Constraint.RelativeToParent(parent => parent.Height * 0.9));
-            countsGrid.Children.Add(Layout7days, 1, 1);
+            countsGrid.Children.Add(LayoutFifteendays, 1, 1);
 
             // 30 days
-            Layout14days = new RelativeLayout {
+            LayoutThirtydays = new RelativeLayout {
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Center
             };
-            img3 = new Image {
+            ImageThirtydays = new Image {
                 Source = "circlewhiteborder.png",
                 HorizontalOptions = LayoutOptions.Center,
                 Aspect = Aspect.AspectFit
             };
-            Layout14days.Children.Add(img3,
+            LayoutThirtydays.Children.Add(ImageThirtydays,
                 yConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.0001),
                 widthConstraint: Constraint.RelativeToParent(parent => parent.Width * 0.9 + 10),
                 heightConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.8 + 10));
@@ -343,24 +343,24 @@ namespace TalleTra
                 TextColor = Color.White
             };
             LabelThirtydayscount.SetBinding(Label.TextProperty, "Event.Name");
-            Layout14days.Children.Add(LabelThirtydayscount,
-                Constraint.RelativeToView(img3, (parent, view) => view.X * 0.5 - 9),
-                Constraint.RelativeToView(img3, (parent, view) => view.Y * 0.6 + 25),
+            LayoutThirtydays.Children.Add(LabelThirtydayscount,
+                Constraint.RelativeToView(ImageThirtydays, (parent, view) => view.X * 0.5 - 9),
+                Constraint.RelativeToView(ImageThirtydays, (parent, view) => view.Y * 0.6 + 25),
                 Constraint.RelativeToParent(parent => parent.Width * 0.9),
                 Constraint.RelativeToParent(parent => parent.Height * 0.9));
-            countsGrid.Children.Add(Layout14days, 0, 3);
+            countsGrid.Children.Add(LayoutThirtydays, 0, 3);
 
             // 60 days
-            Layout30days = new RelativeLayout {
+            LayoutSixtydays = new RelativeLayout {
                 VerticalOptions = LayoutOptions.Start,
                 HorizontalOptions = LayoutOptions.Center
             };
-            Img4 = new Image {
+            ImageSixtydays = new Image {
                 Source = "circlewhiteborder.png",
                 HorizontalOptions = LayoutOptions.Center,
                 Aspect = Aspect.AspectFit
             };
-            Layout30days.Children.Add(Img4,
+            LayoutSixtydays.Children.Add(ImageSixtydays,
                 yConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.0001),
                 widthConstraint: Constraint.RelativeToParent(parent => parent.Width * 0.9 + 10),
                 heightConstraint: Constraint.RelativeToParent(parent => parent.Height * 0.8 + 10));
@@ -372,12 +372,12 @@ namespace TalleTra
                 TextColor = Color.White
             };
             LabelSixtydayscount.SetBinding(Label.TextProperty, "Event.Name");
-            Layout30days.Children.Add(LabelSixtydayscount,
-                Constraint.RelativeToView(Img4, (parent, view) => view.X * 0.5 - 9),
-                Constraint.RelativeToView(Img4, (parent, view) => view.Y * 0.6 + 25),
+            LayoutSixtydays.Children.Add(LabelSixtydayscount,
+                Constraint.RelativeToView(ImageSixtydays, (parent, view) => view.X * 0.5 - 9),
+                Constraint.RelativeToView(ImageSixtydays, (parent, view) => view.Y * 0.6 + 25),
                 Constraint.RelativeToParent(parent => parent.Width * 0.9),
                 Constraint.RelativeToParent(parent => parent.Height * 0.9));
-            countsGrid.Children.Add(Layout30days, 1, 3);
+            countsGrid.Children.Add(LayoutSixtydays, 1, 3);
 
             var countsLayout = new StackLayout();
             countsLayout.Children.Add(countsGrid);

@@ -16,7 +16,7 @@ namespace TalleTra
 	{
 		SurveyDetails[] colSurveyDetails;
 		PushService oPushServices = new PushService();
-		private ObservableCollection<SurveyDetails> ObsebProducts { get; set; }
+		private ObservableCollection<SurveyDetails> ObsebSurveyDetails { get; set; }
 		SurveyInventaryIdGet oSurveyInventaryIdGet;
 		PullService oPullService;
 		/// <summary>
@@ -33,15 +33,14 @@ namespace TalleTra
 
 		/// <summary>
 		/// This runs on every Appearing event, so returning from a pushed page refetches the list
-		/// and rebuilds ObsebProducts from scratch. A null or empty response shows "No Records
+		/// and rebuilds ObsebSurveyDetails from scratch. A null or empty response shows "No Records
 		/// Found" and stops the spinner. The async void means any exception from the fetch goes
 		/// unobserved by the caller.
 		/// </summary>
 		public async void DisplayData()
 		{
 			oPullService = new PullService();
-			var data = await oPullService.getServiceDetails();
-            colSurveyDetails = data;
+			colSurveyDetails = await oPullService.getServiceDetails();
 			if (colSurveyDetails != null)
 			{
 				if (colSurveyDetails.Count() > 0)
@@ -49,7 +48,7 @@ namespace TalleTra
 					// The list is sorted newest first by CreatedDate once, before filtering, so
 					// every status branch below keeps that order.
 					colSurveyDetails = colSurveyDetails.OrderByDescending(date => date.CreatedDate).ToArray();
-					ObsebProducts = new ObservableCollection<SurveyDetails>();
+					ObsebSurveyDetails = new ObservableCollection<SurveyDetails>();
 					if (sPageName == "SurveyQuestions")
 					{
 						int Count = 0;
@@ -60,11 +59,11 @@ namespace TalleTra
 							// DateTime.Now exactly still counts as New. Changing either comparison
 							// without the other can drop a survey from both tabs or list it on
 							// both.
-							if (value.SurveyInventoriesStatus == "New" && value.EndDate >= DateTime.Now)
+							if (value.SurveyInventoriesStatus == Common.StatusNew && value.EndDate >= DateTime.Now)
 							{
 								Count += 1;
 								labelNoRecords.IsVisible = false;
-								ObsebProducts.Add(value);
+								ObsebSurveyDetails.Add(value);
 							}
 						}
 						// Count stays at 0 when no survey matches this tab's filter. The label is
@@ -74,7 +73,7 @@ namespace TalleTra
 							labelNoRecords.Text = "No Records Found";
 							labelNoRecords.IsVisible = true;
 						}
-						listviewAcceptedQuestions.ItemsSource = ObsebProducts;
+						listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails;
 						LoadingData.IsRunning = false;
 						LoadingData.IsVisible = false;
 					}
@@ -90,7 +89,7 @@ namespace TalleTra
 							{
 								Count += 1;
 								labelNoRecords.IsVisible = false;
-								ObsebProducts.Add(value);
+								ObsebSurveyDetails.Add(value);
 							}
 						}
 						if (Count == 0)
@@ -98,7 +97,7 @@ namespace TalleTra
 							labelNoRecords.Text = "No Records Found";
 							labelNoRecords.IsVisible = true;
 						}
-						listviewAcceptedQuestions.ItemsSource = ObsebProducts;
+						listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails;
 						LoadingData.IsRunning = false;
 						LoadingData.IsVisible = false;
 					}
@@ -111,7 +110,7 @@ namespace TalleTra
 							{
 								Count += 1;
 								labelNoRecords.IsVisible = false;
-								ObsebProducts.Add(value);
+								ObsebSurveyDetails.Add(value);
 							}
 						}
 						if (Count == 0)
@@ -119,7 +118,7 @@ namespace TalleTra
 							labelNoRecords.Text = "No Records Found";
 							labelNoRecords.IsVisible = true;
 						}
-						listviewAcceptedQuestions.ItemsSource = ObsebProducts;
+						listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails;
 						LoadingData.IsRunning = false;
 						LoadingData.IsVisible = false;
 					}
@@ -128,11 +127,11 @@ namespace TalleTra
 						int Count = 0;
 						foreach (var value in colSurveyDetails)
 						{
-							if (value.SurveyInventoriesStatus == "New" && value.EndDate < DateTime.Now)
+							if (value.SurveyInventoriesStatus == Common.StatusNew && value.EndDate < DateTime.Now)
 							{
 								Count += 1;
 								labelNoRecords.IsVisible = false;
-								ObsebProducts.Add(value);
+								ObsebSurveyDetails.Add(value);
 							}
 						}
 						if (Count == 0)
@@ -140,7 +139,7 @@ namespace TalleTra
 							labelNoRecords.Text = "No Records Found";
 							labelNoRecords.IsVisible = true;
 						}
-						listviewAcceptedQuestions.ItemsSource = ObsebProducts;
+						listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails;
 						LoadingData.IsRunning = false;
 						LoadingData.IsVisible = false;
 					}
@@ -275,14 +274,14 @@ namespace TalleTra
 			if (string.IsNullOrWhiteSpace(e.NewTextValue))
 			{
 				// A blank or whitespace-only search restores the unfiltered collection.
-				listviewAcceptedQuestions.ItemsSource = ObsebProducts;
+				listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails;
 			}
 			else
 			{
 				// The search is a case-insensitive substring match on ServeyName, and it always
 				// filters the full list for this tab rather than the previous search result. A
 				// survey with a null ServeyName would throw here.
-				listviewAcceptedQuestions.ItemsSource = ObsebProducts.Where(i => i.ServeyName.ToLower().Contains(e.NewTextValue.ToLower()));
+				listviewAcceptedQuestions.ItemsSource = ObsebSurveyDetails.Where(i => i.ServeyName.ToLower().Contains(e.NewTextValue.ToLower()));
 			}
 			listviewAcceptedQuestions.EndRefresh();
 		}

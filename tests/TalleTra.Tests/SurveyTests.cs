@@ -104,7 +104,7 @@ namespace TalleTra.Tests
             Assert.Equal(new[] { "Q1 A", "Q2 B", "Q3 7", "Q4 More quiet rooms" }, oInvitation.Answers.Select(a => a.QuestionCode + " " + a.AnswerOption));
             Assert.Equal("5", After("Completed Survey"));
 
-            Do("tap gridCompleted", "tap Layout3days", "row 0");
+            Do("tap gridCompleted", "tap LayoutSevendays", "row 0");
             Assert.Contains("== frmCompletedQuestions \"Workplace Happiness\"", Screen);
             Assert.Contains("(radio_checked.png)\n  Flexible hours", Do("tap Next"));
             Do("tap Next");
@@ -162,15 +162,15 @@ namespace TalleTra.Tests
             Dashboard();
             Do("tap gridCompleted");
             Assert.Equal(new[] { "1", "1", "1", "1" }, Buckets());
-            Do("tap Layout7days");
+            Do("tap LayoutFifteendays");
             Assert.Contains("row 0: Survey Name : Training Needs", Screen);
             Assert.DoesNotContain("row 1:", Screen);
             Assert.Contains("== frmCompletedQuestions \"Training Needs\"", Do("row 0"));
             Assert.Equal(Color.FromHex("#b4b4b4"), Field<StackLayout>("stackInnerOk").BackgroundColor);
             Assert.Equal(Color.White, Field<StackLayout>("stackInnerHappy").BackgroundColor);
-            Do("back", "back", "tap gridCancel", "tap Layout7days");
+            Do("back", "back", "tap gridCancel", "tap LayoutFifteendays");
             Assert.Contains("There is No Orders", Screen);
-            Assert.Contains("row 0: Survey Name : Newsletter Preferences", Do("tap Layout30days"));
+            Assert.Contains("row 0: Survey Name : Newsletter Preferences", Do("tap LayoutSixtydays"));
             Assert.Contains("== frmSurveyCompletedDetails", Do("row 0"));
         }
 
