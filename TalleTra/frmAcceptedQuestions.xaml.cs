@@ -35,7 +35,7 @@ namespace TalleTra
         private StackLayout stackHappy, stackInnerHappy, stackOK, stackInnerOk, stackNotHappy, stackInnerNotHappy;
         private Label LabelHappy, LabelOk, LabelNotHappy;
         private Grid gridNavQuestions;
-        private Button btnPrevQuestion, btnNextQuestion, btnSciptQuestion;
+        private Button btnPrevQuestion, btnNextQuestion, btnSkipQuestion;
 
         int iSurveyId;
         int iPersonId;
@@ -157,12 +157,12 @@ namespace TalleTra
             for (int i = 0; i < ObsebSurveyQuestions.Count; i++)
             {
                 GridStackProgress.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
-                GridStackProgress.Children.Add(new BoxView { HeightRequest = 8, Color = i == iQuestionPosition ? Color.FromHex("#F0B61A") : ObsebSurveyQuestions[i].AnswerFilledOrNot ? Color.Green : Color.Silver }, i, 0);
+                GridStackProgress.Children.Add(new BoxView { HeightRequest = 8, Color = i == iQuestionPosition ? Color.FromHex(Common.gApplicationColorCode) : ObsebSurveyQuestions[i].AnswerFilledOrNot ? Color.Green : Color.Silver }, i, 0);
             }
 
             btnPrevQuestion.IsEnabled = iQuestionPosition > 0;
-            btnSciptQuestion.IsEnabled = iQuestionPosition < ObsebSurveyQuestions.Count - 1;
-            btnNextQuestion.Text = btnSciptQuestion.IsEnabled ? "Next" : "Submit";
+            btnSkipQuestion.IsEnabled = iQuestionPosition < ObsebSurveyQuestions.Count - 1;
+            btnNextQuestion.Text = btnSkipQuestion.IsEnabled ? "Next" : "Submit";
         }
 
         /// <summary>
@@ -200,7 +200,7 @@ namespace TalleTra
         /// <summary>
         /// Moves on and leaves the question unanswered.
         /// </summary>
-        private void btnSciptQuestion_Clicked(object sender, EventArgs e)
+        private void btnSkipQuestion_Clicked(object sender, EventArgs e)
         {
             SurveyQuestions oItem = ObsebSurveyQuestions[iQuestionPosition];
             if (oItem.AnswerFilledOrNot == false)
@@ -349,8 +349,8 @@ namespace TalleTra
             btnPrevQuestion = CreateNavButton(gridNavQuestions, "Prev", 0, btnPrevQuestion_Clicked);
             btnPrevQuestion.IsEnabled = false;
             btnNextQuestion = CreateNavButton(gridNavQuestions, "Next", 1, btnNextQuestion_Clicked);
-            btnSciptQuestion = CreateNavButton(gridNavQuestions, "Skip", 2, btnSciptQuestion_Clicked);
-            btnSciptQuestion.IsEnabled = false;
+            btnSkipQuestion = CreateNavButton(gridNavQuestions, "Skip", 2, btnSkipQuestion_Clicked);
+            btnSkipQuestion.IsEnabled = false;
             pageLayout.Children.Add(gridNavQuestions);
 
             Content = pageLayout;
@@ -1623,15 +1623,15 @@ namespace TalleTra
             // skipped items.
             m_SendAnswers.R_SurveyAnswerInventories = m_Surveyanswerinventories.ToArray();
 
-            PushService _PushService = new PushService();
+            PushService oPushService = new PushService();
             // The header and all answers go in one call, so they succeed or fail together as far
             // as this page can see.
-            var _Task = await _PushService.pushFillingQuestions(m_SendAnswers);
-            if (_Task != null)
+            var oAPIStaus = await oPushService.pushFillingQuestions(m_SendAnswers);
+            if (oAPIStaus != null)
             {
                 // Only the exact message "Success" counts as saved. Any other text, including a
                 // different case, goes to the error branch and is shown to the user as it stands.
-                if (_Task.Message == "Success")
+                if (oAPIStaus.Message == "Success")
                 {
                     // The busy page is popped before the alert so the alert is not covered. After
                     // the user confirms, the navigation stack goes back to its root.
@@ -1644,7 +1644,7 @@ namespace TalleTra
                     // On a rejected submission the user stays on this page with the answers still
                     // in place and can send again.
                     await Navigation.PopModalAsync();
-                    await DisplayAlert(Common.gApplicationName, _Task.Message, "OK");
+                    await DisplayAlert(Common.gApplicationName, oAPIStaus.Message, "OK");
                 }
             }
             else

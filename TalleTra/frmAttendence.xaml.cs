@@ -35,9 +35,9 @@ namespace TalleTra
         {
             PullService oPullService = new PullService();
 
-            // DateTime.MinValue written as a string; a TimeOut equal to it marks a shift that has
-            // been started but not ended.
-            DateTime nulldate = System.Convert.ToDateTime("0001-01-01T00:00:00");
+            // A TimeOut equal to DateTime.MinValue marks a shift that has been started but not
+            // ended.
+            DateTime nulldate = DateTime.MinValue;
             Attendences[] objAttendances;
             objAttendances = await oPullService.GetAttendenceLastRecord(Common.gUserId);
             // A null result leaves sTimeInOrTimeOut empty, so neither button does anything until a
@@ -52,7 +52,7 @@ namespace TalleTra
                 {
                     sTimeInOrTimeOut = "Start Time";
 
-                    ButtonStartTime.BackgroundColor = Color.FromHex("#f0b61a");
+                    ButtonStartTime.BackgroundColor = Color.FromHex(Common.gApplicationColorCode);
                     ButtonEndTime.BackgroundColor = Color.FromHex("#4a4a55");
 
                 }
@@ -71,7 +71,7 @@ namespace TalleTra
                     sTimeInOrTimeOut = "Start Time";
                     LastDateTime.Text = "Last End Date And Time";
                     labelDisplayLastDateAndTime.Text = ": " + Convert.ToDateTime(objLastAttences.TimeOut).ToString("dd-MM-yyyy hh:mm tt");
-                    ButtonStartTime.BackgroundColor = Color.FromHex("#f0b61a");
+                    ButtonStartTime.BackgroundColor = Color.FromHex(Common.gApplicationColorCode);
                     ButtonEndTime.BackgroundColor = Color.FromHex("#4a4a55");
 
                 }
@@ -80,20 +80,20 @@ namespace TalleTra
                     sTimeInOrTimeOut = "End Time";
                     LastDateTime.Text = "Last Start Date And Time";
                     labelDisplayLastDateAndTime.Text = ": " + Convert.ToDateTime(objLastAttences.TimeIn).ToString("dd-MM-yyyy hh:mm tt");
-                    ButtonEndTime.BackgroundColor = Color.FromHex("#f0b61a");
+                    ButtonEndTime.BackgroundColor = Color.FromHex(Common.gApplicationColorCode);
                     ButtonStartTime.BackgroundColor = Color.FromHex("#4a4a55");
                 }
             }
             // Uses the device's current month and culture for the abbreviated name.
             labelAttendenceMonth.Text = "(IN " + DateTime.Now.ToString("MMM") + " MONTH)";
-            Attendences[] objAttendances1;
-            objAttendances1 = await oPullService.getAllAttendence(Common.gUserId);
-            if (objAttendances1 != null)
+            Attendences[] objAllAttendances;
+            objAllAttendances = await oPullService.getAllAttendence(Common.gUserId);
+            if (objAllAttendances != null)
             {
                 // Counts distinct calendar days this month: records are keyed by TimeIn.Date and
                 // only the first per day is kept, so two shifts started on the same day count
                 // once. For example, starts on the 3rd, 3rd and 5th give 2.
-                objAttendances = objAttendances1
+                objAttendances = objAllAttendances
                                                     .Where(x => x.TimeIn.Month == DateTime.Now.Month && x.TimeIn.Year == DateTime.Now.Year).ToLookup(q => q.TimeIn.Date)
                                                     .Select(q => q.First())
                                                     .ToArray();
@@ -118,7 +118,6 @@ namespace TalleTra
             // ignored without a message.
             if (sTimeInOrTimeOut== "Start Time")
             {
-                activityIndicator.IsVisible = true;
                 activityIndicator.IsVisible = true;
                 
 
@@ -148,7 +147,6 @@ namespace TalleTra
                     if (oAPIStaus.Message == "Success")
                     {
                         activityIndicator.IsVisible = false;
-                        activityIndicator.IsVisible = false;
                         await DisplayAlert(Common.gApplicationName, "Your Valuable Details have been Saved Successfully.", "OK");
                         // Leaves the page after saving, so the state fields are not refreshed here
                         // and the next visit reloads them.
@@ -156,7 +154,6 @@ namespace TalleTra
                     }
                     else
                     {
-                        activityIndicator.IsVisible = false;
                         activityIndicator.IsVisible = false;
                         await DisplayAlert(Common.gApplicationName, oAPIStaus.Message, "OK");
                     }
@@ -175,7 +172,6 @@ namespace TalleTra
             // objLastAttences non-null below.
             if (sTimeInOrTimeOut == "End Time")
             {
-                activityIndicator.IsVisible = true;
                 activityIndicator.IsVisible = true;
                 
 
@@ -216,13 +212,11 @@ namespace TalleTra
                     if (oAPIStaus.Message == "Success")
                     {
                         activityIndicator.IsVisible = false;
-                        activityIndicator.IsVisible = false;
                         await DisplayAlert(Common.gApplicationName, "Your Valuable Details have been Updated Successfully. ", "OK");
                         await Navigation.PopAsync();
                     }
                     else
                     {
-                        activityIndicator.IsVisible = false;
                         activityIndicator.IsVisible = false;
                         await DisplayAlert(Common.gApplicationName, oAPIStaus.Message, "OK");
                     }

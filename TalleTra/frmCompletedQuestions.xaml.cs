@@ -129,7 +129,7 @@ namespace TalleTra
 
             LoadingData = new ActivityIndicator
             {
-                Color = Color.FromHex("#F0B61A"),
+                Color = Color.FromHex(Common.gApplicationColorCode),
                 IsRunning = true,
                 VerticalOptions = LayoutOptions.Center
             };
@@ -414,7 +414,7 @@ namespace TalleTra
             for (int i = 0; i < ObsebSurveyQuestions.Count; i++)
             {
                 GridStackProgress.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
-                GridStackProgress.Children.Add(new BoxView { HeightRequest = 8, Color = i == iQuestionPosition ? Color.FromHex("#F0B61A") : Color.Silver }, i, 0);
+                GridStackProgress.Children.Add(new BoxView { HeightRequest = 8, Color = i == iQuestionPosition ? Color.FromHex(Common.gApplicationColorCode) : Color.Silver }, i, 0);
             }
 
             btnPrevQuestion.IsEnabled = iQuestionPosition > 0;

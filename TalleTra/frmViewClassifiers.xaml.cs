@@ -235,7 +235,7 @@ namespace TalleTra
 
             Title = "Classifieds";
             Appearing += ContentPage_Appearing;
-            BarBackgroundColor = Color.FromHex("#F0B61A");
+            BarBackgroundColor = Color.FromHex(Common.gApplicationColorCode);
 
             ToolbarItems.Add(new ToolbarItem
             {
