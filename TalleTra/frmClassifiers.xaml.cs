@@ -98,10 +98,9 @@ namespace TalleTra
 
                         // The bytes are decoded again so the stream factory can return a fresh
                         // MemoryStream each time the image source is read.
-                        byte[] imageBytes = Convert.FromBase64String(sbase64);
                         var imgFace = new Image
                         {
-                            Source = ImageSource.FromStream(() => new MemoryStream(imageBytes))
+                            Source = ImageSource.FromStream(() => new MemoryStream(byteArray))
                         };
                         imgFace.HorizontalOptions = LayoutOptions.FillAndExpand;
                         imgFace.VerticalOptions = LayoutOptions.FillAndExpand;
@@ -156,16 +155,16 @@ namespace TalleTra
                         }));
 
                         viewStackimage.Children.Add(layout);
-                        TapGestureRecognizer tapGestureRecognizer2 = new TapGestureRecognizer();
-                        tapGestureRecognizer2.Tapped += (s2, e2) => {
+                        TapGestureRecognizer tapGestureRecognizerView = new TapGestureRecognizer();
+                        tapGestureRecognizerView.Tapped += (s2, e2) => {
                             // PushAsync is not awaited, so the handler returns before navigation
                             // completes.
                             Navigation.PushAsync(new frmViewImage(sbase64));
                         };
-                        layout.GestureRecognizers.Add(tapGestureRecognizer2);
+                        layout.GestureRecognizers.Add(tapGestureRecognizerView);
 
-                        TapGestureRecognizer tapGestureRecognizer1 = new TapGestureRecognizer();
-                        tapGestureRecognizer1.Tapped += async (s1, e1) => {
+                        TapGestureRecognizer tapGestureRecognizerDelete = new TapGestureRecognizer();
+                        tapGestureRecognizerDelete.Tapped += async (s1, e1) => {
                             if (await DisplayAlert(General.Common.gApplicationName, "Do You Want to Delete a image", "OK", "CANCEL"))
                             {
                                 // The thumbnail and the list entry are removed together so that
@@ -176,7 +175,7 @@ namespace TalleTra
                         };
                         // The camera path attaches delete to the 30x30 white box. The gallery path
                         // attaches it to the "x" label only, which is a smaller target.
-                        closestack.GestureRecognizers.Add(tapGestureRecognizer1);
+                        closestack.GestureRecognizers.Add(tapGestureRecognizerDelete);
 
                     }
                     else
@@ -218,13 +217,12 @@ namespace TalleTra
                         byte[] byteArray = GetImageStreamAsBytes(file.GetStream());
                         string sbase64 = Convert.ToBase64String(byteArray);
                         listBase64Strings.Add(sbase64);
-                        byte[] imageBytes = Convert.FromBase64String(sbase64);
                         viewStackimage.IsVisible = true;
                         viewscrollimage.IsVisible = true;
 
                         var imgFace = new Image
                         {
-                            Source = ImageSource.FromStream(() => new MemoryStream(imageBytes))
+                            Source = ImageSource.FromStream(() => new MemoryStream(byteArray))
                         };
                         imgFace.HorizontalOptions = LayoutOptions.FillAndExpand;
                         imgFace.VerticalOptions = LayoutOptions.FillAndExpand;
@@ -275,20 +273,20 @@ namespace TalleTra
                         }));
 
                         viewStackimage.Children.Add(layout);
-                        TapGestureRecognizer tapGestureRecognizer2 = new TapGestureRecognizer();
-                        tapGestureRecognizer2.Tapped += (s2, e2) => {
+                        TapGestureRecognizer tapGestureRecognizerView = new TapGestureRecognizer();
+                        tapGestureRecognizerView.Tapped += (s2, e2) => {
                             Navigation.PushAsync(new frmViewImage(sbase64));
                         };
-                        layout.GestureRecognizers.Add(tapGestureRecognizer2);
-                        TapGestureRecognizer tapGestureRecognizer1 = new TapGestureRecognizer();
-                        tapGestureRecognizer1.Tapped += async (s1, e1) => {
+                        layout.GestureRecognizers.Add(tapGestureRecognizerView);
+                        TapGestureRecognizer tapGestureRecognizerDelete = new TapGestureRecognizer();
+                        tapGestureRecognizerDelete.Tapped += async (s1, e1) => {
                             if (await DisplayAlert(General.Common.gApplicationName, "Do You Want to Delete a image", "OK", "CANCEL"))
                             {
                                 viewStackimage.Children.Remove(layout);
                                 listBase64Strings.Remove(sbase64);
                             }
                         };
-                        lblDel.GestureRecognizers.Add(tapGestureRecognizer1);
+                        lblDel.GestureRecognizers.Add(tapGestureRecognizerDelete);
                     }
                     else
                     {
@@ -355,22 +353,19 @@ namespace TalleTra
         /// </summary>
         private async void SubmitButton_Clicked(object sender, EventArgs e)
         {
-            var t1 = entryTitle.Text;
-            var t2 = entryDescription.Text;
-
-            if (entryTitle.Text == null || entryTitle.Text.ToString().Equals(""))
+            if (entryTitle.Text == null || entryTitle.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Title.", "OK");
                 return;
             }
 
-            else if (entryDescription.Text == null || entryDescription.Text.ToString().Equals(""))
+            else if (entryDescription.Text == null || entryDescription.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Description.", "OK");
                 return;
             }
 
-            else if (entryItemName.Text == null || entryItemName.Text.ToString().Equals(""))
+            else if (entryItemName.Text == null || entryItemName.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter ItemName.", "OK");
                 return;
@@ -391,7 +386,7 @@ namespace TalleTra
             PushService oPushService = new PushService();
 
 
-            var Cla = new Classifiers
+            var oClassifiers = new Classifiers
             {
                 Title = entryTitle.Text,
                 Description = entryDescription.Text,
@@ -435,18 +430,18 @@ namespace TalleTra
             // Only counts from 1 to 3 are mapped; with 0 images all three slots stay unset.
             if (listImageName.Count() == 1)
             {
-                Cla.Image1 = listImageName[0];
+                oClassifiers.Image1 = listImageName[0];
             }
             else if (listImageName.Count == 2)
             {
-                Cla.Image1 = listImageName[0];
-                Cla.Image2 = listImageName[1];
+                oClassifiers.Image1 = listImageName[0];
+                oClassifiers.Image2 = listImageName[1];
             }
             else if (listImageName.Count == 3)
             {
-                Cla.Image1 = listImageName[0];
-                Cla.Image2 = listImageName[1];
-                Cla.Image3 = listImageName[2];
+                oClassifiers.Image1 = listImageName[0];
+                oClassifiers.Image2 = listImageName[1];
+                oClassifiers.Image3 = listImageName[2];
             }
 
             var oSubClassifiers = new SubClassifiers
@@ -465,7 +460,7 @@ namespace TalleTra
 
             var oRootClassifiers = new RootClassifiers
             {
-                R_Classifieds = Cla,
+                R_Classifieds = oClassifiers,
                 R_SubClassifieds = listClassifiers.ToArray()
             };
 
@@ -500,8 +495,7 @@ namespace TalleTra
                 // is skipped here.
                 if (pickerGroup.SelectedIndex >= 0)
                 {
-                    string s = (pickerGroup.Items[pickerGroup.SelectedIndex]);
-                    int index = (pickerGroup.SelectedIndex);
+                    string s = pickerGroup.Items[pickerGroup.SelectedIndex];
                     // The lookup is by name, so if two groups share a name the first one's id
                     // wins. An unknown name gives 0.
                     DMSGroupId = r_DMSGroups.Where(q => q.Name == s).Select(q1 => q1.DMSGroupId).FirstOrDefault();
@@ -558,13 +552,13 @@ namespace TalleTra
         /// </summary>
         private async void entryPrice_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (entryPrice.Text == null || ((entryPrice.Text).ToString()).Equals(""))
+            if (entryPrice.Text == null || entryPrice.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Price.", "OK");
                 lblTotalPrice.Text = "";
                 return;
             }
-            else if (entryQuantity.Text == null || entryQuantity.Text.ToString().Equals(""))
+            else if (entryQuantity.Text == null || entryQuantity.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Quantity.", "OK");
                 lblTotalPrice.Text = "";
@@ -587,13 +581,13 @@ namespace TalleTra
         /// </summary>
         private async void entryQuantity_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (entryPrice.Text == null || entryPrice.Text.ToString().Equals(""))
+            if (entryPrice.Text == null || entryPrice.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Price.", "OK");
                 lblTotalPrice.Text = "";
                 return;
             }
-            else if (entryQuantity.Text == null || entryQuantity.Text.ToString().Equals(""))
+            else if (entryQuantity.Text == null || entryQuantity.Text.Equals(""))
             {
                 await DisplayAlert(General.Common.gApplicationName, "Please enter Quantity.", "OK");
                 lblTotalPrice.Text = "";

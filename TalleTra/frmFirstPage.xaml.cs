@@ -77,7 +77,7 @@ namespace TalleTra
 
             // Whitespace-only input passes this check; only null and the empty string are
             // rejected.
-            if ( entryUserName.Text == null || entryUserName.Text.ToString().Equals(""))
+            if ( entryUserName.Text == null || entryUserName.Text.Equals(""))
             {
                 // Every exit before the page is replaced pops the busy modal first, otherwise it
                 // would stay over the page while the alert shows.
@@ -86,7 +86,7 @@ namespace TalleTra
                 entryUserName.Focus();
                 return;
             }
-            else if (entryPassword.Text == null || entryPassword.Text.ToString().Equals(""))
+            else if (entryPassword.Text == null || entryPassword.Text.Equals(""))
             {
                 await Navigation.PopModalAsync();
                 await DisplayAlert(Common.gApplicationName, "Please enter Password.", "OK");
@@ -94,14 +94,14 @@ namespace TalleTra
                 return;
             }
             
-            LoginDetails lLoginDetails = new LoginDetails();
-            lLoginDetails.LoginName = entryUserName.Text;
-            lLoginDetails.Password = entryPassword.Text;
+            LoginDetails oLoginDetails = new LoginDetails();
+            oLoginDetails.LoginName = entryUserName.Text;
+            oLoginDetails.Password = entryPassword.Text;
             
-            PushService lPushService = new PushService();
+            PushService oPushService = new PushService();
             // Nothing past this point catches exceptions, so a throw from the push call escapes
             // this async void handler with the busy page still shown.
-            LoginStatus oLoginStatus = await lPushService.pushLoginDetails(lLoginDetails);
+            LoginStatus oLoginStatus = await oPushService.pushLoginDetails(oLoginDetails);
 
             if (oLoginStatus != null)
             {

@@ -21,14 +21,14 @@ namespace TalleTra
             // showing its alert.
             await Navigation.PushModalAsync(new frmBusy());
             // Only null or empty text is rejected, so a name of only spaces passes.
-            if (entryUserName.Text == null || entryUserName.Text.ToString().Equals(""))
+            if (entryUserName.Text == null || entryUserName.Text.Equals(""))
             {
                 await Navigation.PopModalAsync();
                 await DisplayAlert(Common.gApplicationName, "Please enter UserName.", "OK");
                 entryUserName.Focus();
                 return;
             }
-            else if (entryPassword.Text == null || entryPassword.Text.ToString().Equals(""))
+            else if (entryPassword.Text == null || entryPassword.Text.Equals(""))
             {
                 await Navigation.PopModalAsync();
                 await DisplayAlert(Common.gApplicationName, "Please enter Password.", "OK");
@@ -41,8 +41,8 @@ namespace TalleTra
                 oLoginDetails.LoginName = entryUserName.Text;
                 oLoginDetails.Password = entryPassword.Text;
 
-                PushService clsLogin = new PushService();
-                LoginStatus oLoginStatus = await clsLogin.pushLoginDetails(oLoginDetails);
+                PushService oPushService = new PushService();
+                LoginStatus oLoginStatus = await oPushService.pushLoginDetails(oLoginDetails);
                 if (oLoginStatus != null)
                 {
                     // This is an exact, case-sensitive match, and any other message is shown to
