@@ -80,11 +80,9 @@ namespace TalleTra
                 // old strip is dropped when Content is replaced.
                 button.Clicked += (sender, e) =>
                 {
-                    Button loginButton = ((Button)sender);
-
                     // Must be set before FillItemsInView runs, or the rebuilt strip would
                     // highlight the previous selection.
-                    sPresentPage = loginButton.Text;
+                    sPresentPage = ((Button)sender).Text;
 
                     this.FillItemsInView();
                     // item is captured per loop pass, so each button shows its own category tiles.
@@ -107,9 +105,9 @@ namespace TalleTra
             Grid gridCategories = new Grid();
             gridCategories.Padding = 3;
 
-            // no is the column, nRowIndex is the number of rows added so far, and nRow counts the
-            // tiles placed.
-            int no = 0, nRowIndex = 0, nRow = 0;
+            // nColumn is the column, nRowIndex is the number of rows added so far, and nRow
+            // counts the tiles placed.
+            int nColumn = 0, nRowIndex = 0, nRow = 0;
 
 
             gridCategories.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
@@ -134,9 +132,7 @@ namespace TalleTra
 
                     image.GestureRecognizers.Add(tapGestureRecognizer);
 
-                    StackLayout stackItem = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, HeightRequest = 100 };
-
-                    StackLayout stackCategories = stackItem;
+                    StackLayout stackCategories = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand, VerticalOptions = LayoutOptions.FillAndExpand, HeightRequest = 100 };
                     stackCategories.Children.Add(image);
 
                     // Every third tile (0, 3, 6…) adds a row and restarts at column 0. For 5 tiles
@@ -144,18 +140,18 @@ namespace TalleTra
                     if (nRow % 3 == 0)
                     {
                         gridCategories.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-                        no = 0;
+                        nColumn = 0;
                         nRowIndex = nRowIndex + 1;
                         nRow = nRow + 1;
                         // The row argument is nRowIndex - 1 because nRowIndex was already
                         // incremented for the new row.
-                        gridCategories.Children.Add(stackCategories, no, nRowIndex - 1);
+                        gridCategories.Children.Add(stackCategories, nColumn, nRowIndex - 1);
                     }
                     else
                     {
                         nRow = nRow + 1;
-                        no = no + 1;
-                        gridCategories.Children.Add(stackCategories, no, nRowIndex - 1);
+                        nColumn = nColumn + 1;
+                        gridCategories.Children.Add(stackCategories, nColumn, nRowIndex - 1);
                     }
                 }
             }

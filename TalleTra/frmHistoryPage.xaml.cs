@@ -28,7 +28,7 @@ namespace TalleTra
 			Banners.Add(new Banner { ImageUrl = "talleTra_logo.png" }); // add your image file to resource folders
 			Banners.Add(new Banner { ImageUrl = "Accepted.png" }); // add your image file to resource folders
 			Banners.Add(new Banner { ImageUrl = "completed.png" }); // add your image file to resource folders
-			CarouselZoos.ItemsSource = Banners;
+			CarouselBanners.ItemsSource = Banners;
 
 			// The callback runs on the UI thread every 2 seconds while the page is part of the
 			// app; once it is popped or replaced, returning false stops the timer.
@@ -41,20 +41,18 @@ namespace TalleTra
 				{
 					SlidePosition = 0;
 				}
-				CarouselZoos.Position = SlidePosition;
+				CarouselBanners.Position = SlidePosition;
 				return Parent != null;
 			});
 
 			// get data range 
-			TalleTra.Model.PieChatData xx = new Model.PieChatData("Month");
-			gridBindingContent.BindingContext = xx;
+			gridBindingContent.BindingContext = new Model.PieChatData("Month");
 		}
 
 		private void Picker_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// SelectedIndex is -1 when nothing is selected, which would make this indexer throw.
-			TalleTra.Model.PieChatData xx = new Model.PieChatData(pickerType.Items[pickerType.SelectedIndex]);
-			gridBindingContent.BindingContext = xx;
+			gridBindingContent.BindingContext = new Model.PieChatData(pickerType.Items[pickerType.SelectedIndex]);
 		}
 	}
 }

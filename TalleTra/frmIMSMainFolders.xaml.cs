@@ -14,7 +14,7 @@ namespace TalleTra
         List<TalleTra.Model.IMSFolders> listIMSFolders = new List<IMSFolders>();
         TalleTra.Model.IMSFiles[] colIMSFiles;
         private TalleTra.Services.PushService oPushService = new PushService();
-        int folderId = new int();
+        int folderId;
         string sFolderPath = string.Empty;
         /// <summary>
         /// Loading starts here but is not awaited, so the page appears with its spinner running
@@ -32,9 +32,7 @@ namespace TalleTra
             PullService oPullService = new PullService();
             try
             {
-                TalleTra.Model.IMSFiles[] ifiles = await oPullService.GetIMSFiles();
-                colIMSFiles = ifiles;
-                var Count = colIMSFiles.Where(i => i.UserMobileStatus == "New").Count();
+                colIMSFiles = await oPullService.GetIMSFiles();
                 // Sorts newest first. The search reuses this sorted array, so filtered results
                 // keep the same order.
                 colIMSFiles = colIMSFiles.OrderByDescending(files => files.CreatedDate).ToArray();
@@ -84,26 +82,26 @@ namespace TalleTra
                 // check ignores that event.
                 if (listViewFiles.SelectedItem != null)
                 {
-                    TalleTra.Model.IMSFiles objFolders = ((ListView)sender).SelectedItem as TalleTra.Model.IMSFiles;
+                    TalleTra.Model.IMSFiles objIMSFiles = ((ListView)sender).SelectedItem as TalleTra.Model.IMSFiles;
 
-                    if (objFolders != null)
+                    if (objIMSFiles != null)
                     {
-                        objFolders.AutoCodeGeneration = objFolders.AutoCodeGeneration;
-                        objFolders.UserId = objFolders.UserId;
+                        objIMSFiles.AutoCodeGeneration = objIMSFiles.AutoCodeGeneration;
+                        objIMSFiles.UserId = objIMSFiles.UserId;
                         // The status is set before UpdateStatus so that the server receives
                         // "Viewed" for this entry.
-                        objFolders.UserMobileStatus = "Viewed";
-                        objFolders.HRFileType = objFolders.HRFileType;
-                        await oPushService.UpdateStatus(objFolders);
+                        objIMSFiles.UserMobileStatus = "Viewed";
+                        objIMSFiles.HRFileType = objIMSFiles.HRFileType;
+                        await oPushService.UpdateStatus(objIMSFiles);
                         // Only JPEG, PNG and PDF entries open a viewer. Other types are still
                         // marked viewed, but nothing opens.
-                        if (objFolders.FileType == "image/jpeg" || objFolders.FileType=="image/png")
+                        if (objIMSFiles.FileType == "image/jpeg" || objIMSFiles.FileType=="image/png")
                         {
-                            await Navigation.PushAsync(new frmViewImage(objFolders.FileName, sFolderPath) { Title = objFolders.FileName });
+                            await Navigation.PushAsync(new frmViewImage(objIMSFiles.FileName, sFolderPath) { Title = objIMSFiles.FileName });
                         }
-                        else if (objFolders.FileType == "application/pdf")
+                        else if (objIMSFiles.FileType == "application/pdf")
                         {
-                            await Navigation.PushAsync(new frmViewPDF(objFolders.FileName, sFolderPath) { Title = objFolders.FileName });
+                            await Navigation.PushAsync(new frmViewPDF(objIMSFiles.FileName, sFolderPath) { Title = objIMSFiles.FileName });
                         }
                     }
                 }

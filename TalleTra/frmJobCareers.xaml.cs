@@ -122,10 +122,9 @@ namespace TalleTra
                 if (listViewFiles.SelectedItem != null)
                 {
                     // Type cast the sender to the ListView
-                    var sendFilesLists = sender as ListView;
                     // Casts the sender so the item read is the one from the list that raised the
                     // event.
-                    R_JobCareers selectedFile = (sendFilesLists).SelectedItem as R_JobCareers;
+                    R_JobCareers selectedFile = ((ListView)sender).SelectedItem as R_JobCareers;
                     if (selectedFile != null)
                     {
                         selectedFile.AutoCodeGeneration = selectedFile.AutoCodeGeneration;

@@ -13,7 +13,7 @@ namespace TalleTra
         APIStaus oAPIStatus = null;
         PDFDataInBase64 oPDFDataInbase64 = new PDFDataInBase64();
         PushService oPushService = new PushService();
-        R_JobCareers r_JobCareers_ = null;
+        R_JobCareers oR_JobCareers = null;
 
         string filename;
         /// <summary>
@@ -29,8 +29,8 @@ namespace TalleTra
             labelDate.Text = r_JobCareers.CreatedDate.Value.ToString("dd-MMM-yy");
             labelDescription.Text = r_JobCareers.JobDescription;
             labelGroup.Text = r_JobCareers.MinRequire;
-            r_JobCareers_ = r_JobCareers;
-            filename = r_JobCareers_.FileName;
+            oR_JobCareers = r_JobCareers;
+            filename = oR_JobCareers.FileName;
             // For a PDF the icon is added at once, before the async fetch, so it always sits left
             // of the server thumbnail.
             if (r_JobCareers.FileType == "application/pdf")
@@ -74,8 +74,7 @@ namespace TalleTra
                 {
                     try
                     {
-                        var empPDFVal = oAPIStatus.Message;
-                        byte[] imageBytes = System.Convert.FromBase64String(empPDFVal);
+                        byte[] imageBytes = System.Convert.FromBase64String(oAPIStatus.Message);
                         Image img = new Image
                         {
                             Source = ImageSource.FromStream(() => new MemoryStream(imageBytes)),
@@ -99,7 +98,7 @@ namespace TalleTra
             {
                 // Only JPEG and PNG open in the image viewer; every other type, including a
                 // missing one, goes to the PDF viewer.
-                if (r_JobCareers_.FileType == "image/jpeg" || r_JobCareers_.FileType == "image/png")
+                if (oR_JobCareers.FileType == "image/jpeg" || oR_JobCareers.FileType == "image/png")
                 {
                     await Navigation.PushAsync(new frmViewImage(filename, "EAMDOCS/JobCareers/") { Title = filename });
                 }

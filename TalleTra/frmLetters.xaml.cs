@@ -40,7 +40,6 @@ namespace TalleTra
         {
             try
             {
-                PullService p = new PullService();
                 // A null result leaves the picker empty; calling this again would append duplicate
                 // subjects.
                 requestSubjectMasters = await pullService.RequestSubjectMasterData();
@@ -150,7 +149,6 @@ namespace TalleTra
                 if (pickerGroup.SelectedIndex >= 0)
                 {
                     name = pickerGroup.Items[pickerGroup.SelectedIndex];
-                    var pickerValue = pickerGroup.Items[pickerGroup.SelectedIndex];
                 }
             }
             catch (Exception ex)

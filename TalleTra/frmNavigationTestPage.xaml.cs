@@ -111,7 +111,7 @@ namespace TalleTra
             PullService psPullService = new PullService();
             try
             {
-                r_JobCareers = await psPullService.GetJobCareers(Common.gUserId); ;
+                r_JobCareers = await psPullService.GetJobCareers(Common.gUserId);
 
                 int JobCount = r_JobCareers.Where(i => i.UserMobileStatus == "New").Count();
 

@@ -53,7 +53,7 @@ namespace TalleTra
                     r_HRSuggetions.CreatedDate = string.Format("{0:dd-MMM-yyyy}", DateTime.Now);
                     // Convert.ToInt32 throws on a non-numeric user id, which lands in the catch
                     // below.
-                    r_HRSuggetions.CreatedBy =Convert.ToInt32(Common.gUserId);
+                    r_HRSuggetions.CreatedBy = Common.gUserId;
                     var objres = await oPushService.pushSuggestionss(r_HRSuggetions);
                     if (objres != null)
                     {

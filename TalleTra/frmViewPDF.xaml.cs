@@ -16,7 +16,7 @@ namespace TalleTra
             sFilePath = FilePath;
             pdfDocEntity.FileName = sFileName;
             pdfDocEntity.Url = sFilePath;
-            TalleTra.General.Common.FilePath_ = sFilePath;
+            TalleTra.General.Common.gFilePath = sFilePath;
             SetBusyIndicator(true);
             DisplayData();
         }
@@ -47,12 +47,12 @@ namespace TalleTra
                 // A null response or empty message clears the busy indicator and says so.
                 if (this.oAPIStatus != null && !string.IsNullOrWhiteSpace(oAPIStatus.Message))
                 {
-                    var imageBytes = Convert.FromBase64String(oAPIStatus.Message);
+                    var pdfBytes = Convert.FromBase64String(oAPIStatus.Message);
                     // Writes the bytes through the platform's ISaveAndLoad implementation and gets
                     // back the string that is then given to the viewer.
-                    var imgsource = await DependencyService.Get<ISaveAndLoad>().SavePDF(sFileName, imageBytes);
+                    var sSavedFilePath = await DependencyService.Get<ISaveAndLoad>().SavePDF(sFileName, pdfBytes);
 
-                    pdfViewer.Uri = imgsource;
+                    pdfViewer.Uri = sSavedFilePath;
                     SetBusyIndicator(false);
                 }
                 else

@@ -21,7 +21,7 @@ namespace TalleTra.General
         public static string gCompanyName;
         public static string gDesignation;
         public static DateTime? gDOB;
-        public static string FilePath_;
+        public static string gFilePath;
 
         public const string StatusNew = "New";
         public const string StatusAccepted = "Accepted";

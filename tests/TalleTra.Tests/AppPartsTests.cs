@@ -84,7 +84,7 @@ namespace TalleTra.Tests
             Phone.App.MainPage = new frmHistoryPage();
             Assert.Contains("Month", Do("show"));
             Assert.Contains("Year", Do("pick pickerType 2"));
-            CarouselView oBanners = Field<CarouselView>("CarouselZoos");
+            CarouselView oBanners = Field<CarouselView>("CarouselBanners");
             Phone.App.MainPage = new frmUserProfile();
             Assert.Contains("asha@example.com", Do("show"));
             Assert.Contains("+91-98450-11111", Screen);
