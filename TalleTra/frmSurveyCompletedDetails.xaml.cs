@@ -400,7 +400,7 @@ namespace TalleTra
                 HasUnevenRows = true
             };
             listviewAcceptedQuestions.ItemTapped += listviewAcceptedQuestions_ItemTapped;
-            var cellLoader = new cd();
+            var cellLoader = new SurveyCellLoader();
             var cellTemplate = new DataTemplate(cellLoader.LoadDataTemplate);
             cellLoader.parentValues = new object[] { cellTemplate, listviewAcceptedQuestions, pageLayout, this };
             cellLoader.root = this;
@@ -411,7 +411,7 @@ namespace TalleTra
         }
 
 
-        private sealed partial class cd
+        private sealed partial class SurveyCellLoader
         {
             /// <summary>
             /// Values handed over by the calling screen, kept as given.

@@ -54,7 +54,7 @@ namespace TalleTra
                     colPusblishedClassifiers = colPusblishedClassifiers.OrderByDescending(q => q.Date).ToArray();
                     listViewPublishedClassifiers.ItemsSource = colPusblishedClassifiers.Where(cl => cl.Status == "Published");
                     listViewNewClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "New" && cl.CreatedBy == Common.gUserId);
-                    listViewApprovedClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "Rejected" && cl.CreatedBy == Common.gUserId);
+                    listViewRejectedClassifiers.ItemsSource = colClassifiers.Where(cl => cl.Status == "Rejected" && cl.CreatedBy == Common.gUserId);
 
                     // Each ad's Title is overwritten with the name of the group whose DMSGroupId
                     // matches. If several groups match, the last one wins. If none match, the
@@ -82,14 +82,14 @@ namespace TalleTra
 
                     // These checks show the empty-list labels of the tabs left empty; the labels
                     // are all hidden first, so a label shown on an earlier load goes away.
-                    labelApprovedNoItems.IsVisible = labelPublishedNoItems.IsVisible = false;
+                    labelRejectedNoItems.IsVisible = labelPublishedNoItems.IsVisible = false;
                     if (colClassifiers.Where(cl => cl.Status == "New" && cl.CreatedBy == Common.gUserId).Count() == 0)
                     {
                         labelNewNoItems.IsVisible = true;
                     }
                     if (colClassifiers.Where(cl => cl.Status == "Rejected" && cl.CreatedBy == Common.gUserId).Count() == 0)
                     {
-                        labelApprovedNoItems.IsVisible = true;
+                        labelRejectedNoItems.IsVisible = true;
                     }
                     if (colPusblishedClassifiers.Count() == 0)
                     {
@@ -125,13 +125,13 @@ namespace TalleTra
             }
         }
 
-        private void listViewApprovedClassifiers_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void listViewRejectedClassifiers_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            if (listViewApprovedClassifiers.SelectedItem != null)
+            if (listViewRejectedClassifiers.SelectedItem != null)
             {
                 Classifiers c = ((ListView)sender).SelectedItem as Classifiers;
                 Navigation.PushAsync(new frmViewSubClassifiers(c));
-                listViewApprovedClassifiers.SelectedItem = null;
+                listViewRejectedClassifiers.SelectedItem = null;
             }
         }
 
@@ -176,20 +176,20 @@ namespace TalleTra
             listViewNewClassifiers.EndRefresh();
         }
 
-        private void SearchBar_ApprovedTextChanged(object sender, TextChangedEventArgs e)
+        private void SearchBar_RejectedTextChanged(object sender, TextChangedEventArgs e)
         {
-            listViewApprovedClassifiers.BeginRefresh();
+            listViewRejectedClassifiers.BeginRefresh();
 
             if (string.IsNullOrWhiteSpace(e.NewTextValue))
             {
-                listViewApprovedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
+                listViewRejectedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
             }
             else
             {
-                listViewApprovedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
+                listViewRejectedClassifiers.ItemsSource = colClassifiers?.Where(i => i.Title.ToLower().Contains(e.NewTextValue.ToLower()) && i.Status == "Rejected" && i.CreatedBy == Common.gUserId);
             }
 
-            listViewApprovedClassifiers.EndRefresh();
+            listViewRejectedClassifiers.EndRefresh();
         }
 
         private void SearchBar_PublishedTextChanged(object sender, TextChangedEventArgs e)
@@ -210,8 +210,8 @@ namespace TalleTra
 
         private Label labelPublishedNoItems;
         private ListView listViewPublishedClassifiers;
-        private Label labelApprovedNoItems;
-        private ListView listViewApprovedClassifiers;
+        private Label labelRejectedNoItems;
+        private ListView listViewRejectedClassifiers;
         private ActivityIndicator ActivityLoadingNew;
         private Label labelNewNoItems;
         private ListView listViewNewClassifiers;
@@ -280,35 +280,35 @@ namespace TalleTra
             Children.Add(new ContentPage { Title = "Published", Content = publishedLayout });
 
             // Rejected tab
-            var approvedLayout = new StackLayout
+            var rejectedLayout = new StackLayout
             {
                 Padding = new Thickness(5),
                 BackgroundColor = Color.FromHex("#ECEBEF")
             };
 
-            var searchApproved = new SearchBar { Placeholder = "Search Title" };
-            searchApproved.TextChanged += SearchBar_ApprovedTextChanged;
-            approvedLayout.Children.Add(searchApproved);
+            var searchRejected = new SearchBar { Placeholder = "Search Title" };
+            searchRejected.TextChanged += SearchBar_RejectedTextChanged;
+            rejectedLayout.Children.Add(searchRejected);
 
-            labelApprovedNoItems = new Label
+            labelRejectedNoItems = new Label
             {
                 Text = "Items not found",
                 IsVisible = false,
                 FontSize = 15,
                 HorizontalOptions = LayoutOptions.CenterAndExpand
             };
-            approvedLayout.Children.Add(labelApprovedNoItems);
+            rejectedLayout.Children.Add(labelRejectedNoItems);
 
-            listViewApprovedClassifiers = new ListView
+            listViewRejectedClassifiers = new ListView
             {
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(CreateApprovedClassifierCell)
+                ItemTemplate = new DataTemplate(CreateRejectedClassifierCell)
             };
-            listViewApprovedClassifiers.ItemTapped += listViewApprovedClassifiers_ItemTapped;
-            approvedLayout.Children.Add(listViewApprovedClassifiers);
+            listViewRejectedClassifiers.ItemTapped += listViewRejectedClassifiers_ItemTapped;
+            rejectedLayout.Children.Add(listViewRejectedClassifiers);
 
-            Children.Add(new ContentPage { Title = "Rejected", Content = approvedLayout });
+            Children.Add(new ContentPage { Title = "Rejected", Content = rejectedLayout });
 
             // New tab
             var newLayout = new StackLayout
@@ -356,10 +356,10 @@ namespace TalleTra
 
 
         /// <summary>
-        /// Every tab's cells come from cv, which finds its label styles on this page.
+        /// Every tab's cells come from ClassifierCellLoader, which finds its label styles on this page.
         /// </summary>
-        private object CreatePublishedClassifierCell() => new cv { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
-        private object CreateApprovedClassifierCell() => CreatePublishedClassifierCell();
+        private object CreatePublishedClassifierCell() => new ClassifierCellLoader { parentValues = new object[] { this }, root = this }.LoadDataTemplate();
+        private object CreateRejectedClassifierCell() => CreatePublishedClassifierCell();
         private object CreateNewClassifierCell() => CreatePublishedClassifierCell();
 
 
@@ -640,7 +640,7 @@ namespace TalleTra
 
 
 
-        private sealed partial class cv {
+        private sealed partial class ClassifierCellLoader {
 			/// <summary>
 			/// Values handed over by the calling screen, kept as given.
 			/// </summary>
