@@ -120,9 +120,8 @@ namespace TalleTra
 
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var message = ex.Message;
                 await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }

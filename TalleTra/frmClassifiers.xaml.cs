@@ -300,9 +300,8 @@ namespace TalleTra
                 };
                 gridGallery.GestureRecognizers.Add(tapGestureRecognizerG);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
 
         }
@@ -341,9 +340,8 @@ namespace TalleTra
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
         }
         /// <summary>
@@ -501,9 +499,8 @@ namespace TalleTra
                     DMSGroupId = r_DMSGroups.Where(q => q.Name == s).Select(q1 => q1.DMSGroupId).FirstOrDefault();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
         }
 

@@ -66,9 +66,8 @@ namespace TalleTra
                     return;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string ss = ex.Message.ToString();
                 ActivityLoading.IsRunning = false;
                 ActivityLoading.IsVisible = false;
                 await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
@@ -106,9 +105,8 @@ namespace TalleTra
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String message = ex.Message.ToString();
                 await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
@@ -139,9 +137,8 @@ namespace TalleTra
                 }
                 listViewFiles.EndRefresh();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message.ToString();
                 listViewFiles.EndRefresh();
             }
         }

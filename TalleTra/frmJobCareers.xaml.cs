@@ -70,9 +70,8 @@ namespace TalleTra
                     labelNoRecord.IsVisible = true;
                 }
             }
-            catch(Exception ex)
+            catch (Exception)
             {
-                var exception = ex.Message;
                 ActivityLoading.IsRunning = false;
                 ActivityLoading.IsVisible = false;
                 await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
@@ -106,9 +105,8 @@ namespace TalleTra
                 listViewFiles.EndRefresh();
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string exception = ex.Message;
             }
         }
         // ItemSelected is the current element that is selected
@@ -142,9 +140,8 @@ namespace TalleTra
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string exception = ex.Message;
                 await DisplayAlert(General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }

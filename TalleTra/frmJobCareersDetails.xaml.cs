@@ -84,9 +84,8 @@ namespace TalleTra
                         };
                         stackImages.Children.Add(img);
                     }
-                    catch (FormatException ex)
+                    catch (FormatException)
                     {
-                        var msg = ex.Message;
                     }
                 }
             }
@@ -107,13 +106,9 @@ namespace TalleTra
                     await Navigation.PushAsync(new frmViewPDF(filename, "EAMDOCS/JobCareers/") { Title = filename });
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                #region Exception Section
-                // The message is kept only in a local, so a failed navigation shows nothing to the
-                // user.
-                var msg = ex.Message;
-                #endregion
+                // A failed navigation shows nothing to the user.
             }
         }
     }

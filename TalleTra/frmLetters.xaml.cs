@@ -51,9 +51,8 @@ namespace TalleTra
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
         }
 
@@ -119,9 +118,8 @@ namespace TalleTra
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
                 await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
             }
         }
@@ -151,9 +149,8 @@ namespace TalleTra
                     name = pickerGroup.Items[pickerGroup.SelectedIndex];
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var s = ex.Message;
             }
         }
     }

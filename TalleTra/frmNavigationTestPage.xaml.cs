@@ -95,9 +95,8 @@ namespace TalleTra
                 }
                 lblCountPolicies.Text = IMSCountResult.ToString();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String tmp = ex.Message;
             }
 
         }
@@ -127,9 +126,8 @@ namespace TalleTra
 
                 lblCountJob.Text = JobCount.ToString();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String tmp = ex.Message;
             }
 
         }
@@ -154,9 +152,8 @@ namespace TalleTra
                 }
                 lblCountAnnounce.Text = AnnCountResult.ToString();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String tmp = ex.Message;
             }
         }
 
@@ -182,9 +179,8 @@ namespace TalleTra
                 // Policies folder.
                 Navigation.PushAsync(new frmIMSMainFolders(27, "EAMDOCS/Policies/") { Title = "Policies" });
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String tmp = ex.Message;
             }
 
         }
@@ -195,9 +191,8 @@ namespace TalleTra
             {
                 Navigation.PushAsync(new frmLetters() { Title = "Requests" });
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String tmp = ex.Message;
             }
         }
         private void Classifiers_Tapped(object sender, EventArgs e)

@@ -84,9 +84,8 @@ namespace TalleTra
 
                 }
 
-                catch (Exception ex)
+                catch (Exception)
                 {
-                    string m = ex.Message;
                     await DisplayAlert(Common.gApplicationName, "Something went wrong,try again", "OK");
                 }
 

@@ -85,7 +85,7 @@ namespace TalleTra
                 gridExpired.GestureRecognizers.Add(tapGestureRecognizerExpired);
 
             }
-            catch (Exception oException)
+            catch (Exception)
             {
             }
         }
@@ -161,7 +161,7 @@ namespace TalleTra
             {
                 DisplyData();
             }
-            catch (Exception oException)
+            catch (Exception)
             {
             }
         }

@@ -47,9 +47,8 @@ namespace TalleTra
                     labelNoItems.IsVisible = true;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var msg = ex.Message;
             }
         }
 
@@ -85,9 +84,8 @@ namespace TalleTra
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var msg = ex.Message;
                 activityIndicator.IsVisible = false;
                 labelNoItems.IsVisible = true;
             }

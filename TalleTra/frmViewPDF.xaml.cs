@@ -62,9 +62,8 @@ namespace TalleTra
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var msg = ex.Message;
                 SetBusyIndicator(false);
                 await DisplayAlert(TalleTra.General.Common.gApplicationName, "Something went wrong,try again", "OK");
             }
